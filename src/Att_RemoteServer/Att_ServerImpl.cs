@@ -25,7 +25,7 @@ using Brilator.KMS.MRS;
 
 namespace Att_RemoteServer
 {
-    public class Att_ServerImpl : IAttServer, IArrangeDao, IAttDao, ICalculatedDao, ICommonDao, IDevDao, IEmployeeDao, IRcdDao, IShiftDao, ISysLogDao, IRuleDao, IversionDao, IReportDao, IRemoteInterface.IRemoteFile, IReportDefineDao
+    public class Att_ServerImpl : MarshalByRefObject, IAttServer, IArrangeDao, IAttDao, ICalculatedDao, ICommonDao, IDevDao, IEmployeeDao, IRcdDao, IShiftDao, ISysLogDao, IRuleDao, IversionDao, IReportDao, IRemoteInterface.IRemoteFile, IReportDefineDao
     {
         private string updateFilePath = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "UpdateSoftWare");
         public Att_ServerImpl()
@@ -555,7 +555,7 @@ namespace Att_RemoteServer
 
         public long BackupDB(string BackupFileName, OperationProgress2Message HandleProgress)
         {
-            BackupDB(Application.StartupPath + "\\DB\\HWATT.GDB", BackupFileName);
+            BackupDB(MainForm.dbFile, BackupFileName);
             return 0;
         }
 
@@ -571,6 +571,14 @@ namespace Att_RemoteServer
             RestoreDB(BackupFileName, restoreFile);
             System.IO.File.Delete(MainForm.dbFile);
             System.IO.File.Move(restoreFile, MainForm.dbFile);
+        }
+
+        public void InitializeDB()
+        {
+            ICommonDao dao;
+            IExecuteSql conn = DaoManager.GetCommonDao(out dao);
+            dao.InitializeDB();
+            DaoManager.Release_DbConnection(conn);
         }
 
         public long GetDbType(out DB_TYPE dbType)

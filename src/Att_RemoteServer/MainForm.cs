@@ -29,6 +29,7 @@ namespace Att_RemoteServer
     {
         public MainForm()
         {
+            InitializeComponent();
             firstUser = true;
             RegisterDataBase();
         }
@@ -39,7 +40,7 @@ namespace Att_RemoteServer
         private void RegisterDataBase()
         {
             ConnCreator connCreator = null;
-            connCreator = new FirebirdConnCreator(string.Format("Database={0}\\HWATT.gdb;User={1};Password={2};Dialect=3;server type=1;CharSet=utf8;connection timeout=0;connection lifetime=0", Application.StartupPath + "\\DB\\", "SYSDBA", "masterkey"));
+            connCreator = new FirebirdConnCreator(string.Format("Database={0};User={1};Password={2};Dialect=3;server type=1;CharSet=utf8;connection timeout=0;connection lifetime=0", dbFile, "SYSDBA", "masterkey"));
 
             DaoManager.connCreator = connCreator;
         }
@@ -61,8 +62,8 @@ namespace Att_RemoteServer
             return dataSource;
         }
 
-        public static string dbFile = Application.StartupPath + "\\db\\HWATT.GDB";
-        public static string tempFile = Application.StartupPath + "\\db\\tempBack.bak";
+        public static string dbFile = Path.Combine(Application.StartupPath, "DB", "HWATT.GDB");
+        public static string tempFile = Path.Combine(Application.StartupPath, "DB", "tempBack.bak");
 
         private static void CopyConfigFile_ToSpecialPath()
         {
@@ -114,6 +115,7 @@ namespace Att_RemoteServer
         {
             RegisterService();
             this.Opacity = 0;
+            notifyIcon1.Visible = true;
         }
 
         public static void Initialize_DaoDriver_DB()

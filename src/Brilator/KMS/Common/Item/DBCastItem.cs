@@ -1,0 +1,9 @@
+using System;
+
+namespace Brilator.KMS.Common.Item
+{
+    [Serializable]
+    public class DBCastItem : DBItem
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Brilator.KMS.Common.Report
+{
+    [Serializable]
+    public class ReportBackgroundColor
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Brilator.KMS.Common.ReportDefine
+{
+    [Serializable]
+    public class ReportInfo
+    {
+    }
+}

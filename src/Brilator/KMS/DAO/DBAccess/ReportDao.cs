@@ -1,0 +1,32 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using Brilator.KMS.Domain;
+using Brilator.KMS.Types;
+using Brilator.KMS.Types.Arrange;
+using Brilator.KMS.Types.Rules;
+using Brilator.KMS.Remoting;
+using Brilator.KMS.Common.ReportDefine;
+using Brilator.KMS.Common.Item;
+using Brilator.KMS.Common.Report;
+using Brilator.RCS.DBCommon;
+
+namespace Brilator.KMS.DAO.DBAccess
+{
+    public class ReportDao : DaoBase, IReportDao
+    {
+        public ReportDao(IExecuteSql conn) : base(conn)
+        {
+        }
+
+        public void GetAbnormal(CalculateCondition calculateCondition, out DataTable dt)
+        {
+            throw new NotImplementedException();
+        }
+
+        public void GetReportData(CalculateCondition calculateCondition, out DataTable dataTable)
+        {
+            throw new NotImplementedException();
+        }
+    }
+}

@@ -1,0 +1,23 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using Brilator.KMS.Domain;
+using Brilator.KMS.Types;
+using Brilator.KMS.Types.Arrange;
+using Brilator.KMS.Types.Rules;
+using Brilator.KMS.Remoting;
+using Brilator.KMS.Common.ReportDefine;
+using Brilator.KMS.Common.Item;
+using Brilator.KMS.Common.Report;
+using Brilator.RCS.DBCommon;
+
+namespace Brilator.KMS.DAO
+{
+    public interface IAttDao
+    {
+        long Att_GetByID(CalculateCondition calculatedCondition, out List<AttendInfo> attInfoList);
+        long Att_GetByBrchID(CalculateCondition calculatedCondition, out List<AttendInfo> listAtt);
+        long Att_UpdateShiftResult(List<ShiftResult> shiftResult);
+        long Att_IfCalculate(long employeeid, DateTime calculateDate, out long ifCalculate);
+    }
+}

@@ -1,0 +1,28 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using Brilator.KMS.Domain;
+using Brilator.KMS.Types;
+using Brilator.KMS.Types.Arrange;
+using Brilator.KMS.Types.Rules;
+using Brilator.KMS.Remoting;
+using Brilator.KMS.Common.ReportDefine;
+using Brilator.KMS.Common.Item;
+using Brilator.KMS.Common.Report;
+using Brilator.RCS.DBCommon;
+
+namespace Brilator.KMS.DAO
+{
+    public interface ICommonDao
+    {
+        /// <summary>
+        /// 数据库文件及表结构不存在时创建
+        /// </summary>
+        void InitializeDB();
+        long GetDbType(out DB_TYPE dbType);
+        long DataTable_GetBySql(string sql, out DataTable dt);
+        bool JudgeVersion(bool isJudge);
+        string GetSystemParam();
+        string GetGuidID();
+    }
+}

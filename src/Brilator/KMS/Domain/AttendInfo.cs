@@ -1,0 +1,9 @@
+using System;
+
+namespace Brilator.KMS.Domain
+{
+    [Serializable]
+    public class AttendInfo
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Brilator.KMS.Domain
+{
+    [Serializable]
+    public class EmployeeAdditionDef
+    {
+        public long AddDefID { get; set; }
+        public string AddDefName { get; set; }
+    }
+}

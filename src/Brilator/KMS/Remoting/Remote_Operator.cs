@@ -1,0 +1,7 @@
+namespace Brilator.KMS.Remoting
+{
+    public enum Remote_Operator
+    {
+        ProcBrch = 0
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Brilator.KMS.Types.Arrange
+{
+    [Serializable]
+    public class ArrangeBrch
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Brilator.KMS.Types
+{
+    [Serializable]
+    public class ShiftInfoSignin : ShiftInfoBase
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Brilator.RCS.DBCommon
+{
+    [Serializable]
+    public class DBExpressCalcuted
+    {
+    }
+}
