@@ -2439,7 +2439,7 @@ namespace Att_RemoteServer
         private string GetUpdateFileFullPath(string fileName)
         {
             string basePath = Path.GetFullPath(updateFilePath);
-            string fullPath = Path.GetFullPath(Path.Combine(basePath, fileName));
+            string fullPath = Path.GetFullPath(Path.Combine(basePath, fileName.Replace('\\', '/')));
             string prefix = basePath.EndsWith(Path.DirectorySeparatorChar.ToString()) ? basePath : basePath + Path.DirectorySeparatorChar;
             if (!fullPath.StartsWith(prefix, StringComparison.OrdinalIgnoreCase))
                 throw new UnauthorizedAccessException(ResPub.Att_ServerImpl_FileNotFind + ": " + fileName);

@@ -5,22 +5,19 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
+using Brilator.KMS.Domain;
 using Dapper;
 using FirebirdSql.Data.FirebirdClient;
-using Brilator.KMS.Domain;
-using Brilator.KMS.Types;
-using Brilator.KMS.Types.Arrange;
-using Brilator.KMS.Types.Rules;
-using Brilator.KMS.Remoting;
-using Brilator.KMS.Common.ReportDefine;
-using Brilator.KMS.Common.Item;
-using Brilator.KMS.Common.Report;
-using Brilator.RCS.DBCommon;
 
 namespace Brilator.KMS.DAO.DBAccess
 {
     public class CommonDao : DaoBase, ICommonDao
     {
+        /// <summary>
+        /// 本程序所用的数据库版本
+        /// </summary>
+        public const long DbVersion = 1;
+
         public CommonDao(IExecuteSql conn) : base(conn)
         {
         }
@@ -30,12 +27,26 @@ namespace Brilator.KMS.DAO.DBAccess
             FbConnectionStringBuilder builder = new FbConnectionStringBuilder(conn.ConnectionString);
             if (!File.Exists(builder.Database))
             {
-                Directory.CreateDirectory(Path.GetDirectoryName(builder.Database));
-                FbConnection.CreateDatabase(conn.ConnectionString, 8192, true, false);
+                CreateDatabase(conn.ConnectionString);
+                return;
             }
             if (Scalar<int>("select count(*) from RDB$RELATIONS where RDB$RELATION_NAME = 'SYSTEMPARAM'") == 0)
             {
                 RunSchema(Db);
+            }
+        }
+
+        /// <summary>
+        /// 在连接字符串所指的位置创建数据库文件及其表结构
+        /// </summary>
+        public static void CreateDatabase(string connString)
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(new FbConnectionStringBuilder(connString).Database));
+            FbConnection.CreateDatabase(connString, 8192, true, false);
+            using (FbConnection db = new FbConnection(connString))
+            {
+                db.Open();
+                RunSchema(db);
             }
         }
 
@@ -54,7 +65,7 @@ namespace Brilator.KMS.DAO.DBAccess
                 }
                 foreach (string statement in Regex.Split(script, @";\s*$", RegexOptions.Multiline))
                 {
-                    if (statement.Trim().Length > 0)
+                    if (Regex.Replace(statement, "--.*", "").Trim().Length > 0)
                     {
                         db.Execute(statement);
                     }
@@ -64,27 +75,39 @@ namespace Brilator.KMS.DAO.DBAccess
 
         public long GetDbType(out DB_TYPE dbType)
         {
-            throw new NotImplementedException();
+            dbType = conn.DbType;
+            return 0;
         }
 
         public long DataTable_GetBySql(string sql, out DataTable dt)
         {
-            throw new NotImplementedException();
+            dt = new DataTable();
+            using (IDataReader reader = Db.ExecuteReader(sql))
+            {
+                dt.Load(reader);
+            }
+            return dt.Rows.Count;
         }
 
+        /// <summary>
+        /// 判断数据库版本是否为本程序所用的版本；不判断时为 true
+        /// </summary>
         public bool JudgeVersion(bool isJudge)
         {
-            throw new NotImplementedException();
+            return !isJudge || Scalar<long>("select VERSIONNO from DBVERSION") == DbVersion;
         }
 
+        /// <summary>
+        /// 系统参数，以 名称=值; 连接
+        /// </summary>
         public string GetSystemParam()
         {
-            throw new NotImplementedException();
+            return string.Join(";", Query<KeyValuePair<string, string>>("select PARAMNAME as \"Key\", PARAMVALUE as \"Value\" from SYSTEMPARAM order by PARAMNAME").Select(p => p.Key + "=" + p.Value));
         }
 
         public string GetGuidID()
         {
-            throw new NotImplementedException();
+            return Guid.NewGuid().ToString();
         }
     }
 }

@@ -1,15 +1,5 @@
-using System;
 using System.Collections.Generic;
-using System.Data;
 using Brilator.KMS.Domain;
-using Brilator.KMS.Types;
-using Brilator.KMS.Types.Arrange;
-using Brilator.KMS.Types.Rules;
-using Brilator.KMS.Remoting;
-using Brilator.KMS.Common.ReportDefine;
-using Brilator.KMS.Common.Item;
-using Brilator.KMS.Common.Report;
-using Brilator.RCS.DBCommon;
 
 namespace Brilator.KMS.DAO.DBAccess
 {
@@ -21,17 +11,23 @@ namespace Brilator.KMS.DAO.DBAccess
 
         public long Log_Add(SysLogItem logObj)
         {
-            throw new NotImplementedException();
+            logObj.LogID = Insert("insert into SYSLOG (LOGTIME, ADMINID, ADMINNAME, LOGTYPE, LOGCONTENT) values (@LogTime, @AdminID, @AdminName, @LogType, @LogContent) returning LOGID", logObj);
+            return logObj.LogID;
         }
 
+        /// <summary>
+        /// 按日期、管理员、日志类型查询；条件为空的不过滤
+        /// </summary>
         public long Log_Query(SysLogFilter logFilter, out List<SysLogItem> listLog)
         {
-            throw new NotImplementedException();
+            listLog = Query<SysLogItem>("select * from SYSLOG where (cast(@BeginTime as timestamp) is null or LOGTIME >= @BeginTime) and (cast(@EndTime as timestamp) is null or LOGTIME <= @EndTime)"
+                + " and (cast(@AdminID as integer) is null or ADMINID = @AdminID) and (cast(@LogType as integer) is null or LOGTYPE = @LogType) order by LOGTIME, LOGID", logFilter);
+            return listLog.Count;
         }
 
         public long Log_Clear()
         {
-            throw new NotImplementedException();
+            return Execute("delete from SYSLOG");
         }
     }
 }
