@@ -38,7 +38,8 @@ namespace Att_RemoteServer.Tests
             fixture.Server.Prd_GetByName(prd.PrdName, out got);
             Assert.Equal(prd.PrdID, got.PrdID);
             List<PeriodNormal> all;
-            Assert.Contains(prd.PrdID, fixture.Server.Prd_GetAll(out all) > 0 ? all.ConvertAll(p => p.PrdID) : null);
+            fixture.Server.Prd_GetAll(out all);
+            Assert.Contains(all, p => p.PrdID == prd.PrdID);
             Assert.Equal(1, fixture.Server.Prd_RemoveByID(prd.PrdID));
             Assert.Equal(0, fixture.Server.Prd_GetByID(prd.PrdID, out got));
         }
@@ -67,6 +68,51 @@ namespace Att_RemoteServer.Tests
             Assert.Single(normal.DayPrdList);
             Assert.Equal(1, fixture.Server.Shift_RemoveByID(SHIFT_TYPE.NORMAL, shift.ShiftID));
             Assert.Equal(0, fixture.Server.Shift_GetByName(shift.ShiftName, out got));
+        }
+
+        [Fact]
+        public void Shift_SigninAndSum_AddGetModifyRemove()
+        {
+            ShiftInfoSignin signin = new ShiftInfoSignin { ShiftName = Name("si-"), ShiftType = SHIFT_TYPE.SIGNIN };
+            signin.ShiftID = fixture.Server.Shift_Add(signin);
+            ShiftInfoSum sum = new ShiftInfoSum { ShiftName = Name("su-"), ShiftType = SHIFT_TYPE.SUM, SumMinutes = 480 };
+            sum.ShiftID = fixture.Server.Shift_Add(sum);
+            ShiftInfoBase got;
+            fixture.Server.Shift_GetByName(signin.ShiftName, out got);
+            Assert.IsType<ShiftInfoSignin>(got);
+            Assert.Equal(1, fixture.Server.Shift_Get_Signin(signin.ShiftID, out signin));
+            sum.SumMinutes = 600;
+            fixture.Server.Shift_Modify(sum);
+            fixture.Server.Shift_Get_Sum(sum.ShiftID, out sum);
+            Assert.Equal(600, sum.SumMinutes);
+            List<ShiftInfoBase> all, normal;
+            fixture.Server.Shift_GetAll(out all);
+            fixture.Server.Shift_GetAllNormal(out normal);
+            Assert.Contains(all, s => s.ShiftID == sum.ShiftID);
+            Assert.DoesNotContain(normal, s => s.ShiftID == sum.ShiftID);
+            Assert.Equal(1, fixture.Server.Shift_RemoveByID(SHIFT_TYPE.SUM, sum.ShiftID));
+            Assert.Equal(0, fixture.Server.Shift_Get_Sum(sum.ShiftID, out sum));
+        }
+
+        [Fact]
+        public void Prd_ToShift_AddsAndRenamesItsShift_MinusOneForTakenName()
+        {
+            PeriodNormal prd = new PeriodNormal { PrdName = Name("ts-"), OnTime = 540, OffTime = 1080 };
+            prd.PrdID = fixture.Server.Prd_Add_ToShift(prd);
+            ShiftInfoBase got;
+            fixture.Server.Shift_GetByName(prd.PrdName, out got);
+            Assert.Equal(prd.PrdID, ((ShiftInfo)got).DayPrdList[0][0].PrdID);
+            long shiftID = got.ShiftID;
+            Assert.Equal(-1, fixture.Server.Prd_Add_ToShift(new PeriodNormal { PrdName = prd.PrdName }));
+
+            string other = Name("ts2-");
+            fixture.Server.Shift_Add(new ShiftInfoSignin { ShiftName = other, ShiftType = SHIFT_TYPE.SIGNIN });
+            prd.PrdName = other;
+            Assert.Equal(-1, fixture.Server.Prd_Modify_ToShift(prd));
+            prd.PrdName = Name("ts3-");
+            Assert.Equal(1, fixture.Server.Prd_Modify_ToShift(prd));
+            Assert.Equal(1, fixture.Server.Shift_GetByName(prd.PrdName, out got));
+            Assert.Equal(shiftID, got.ShiftID);
         }
     }
 }
