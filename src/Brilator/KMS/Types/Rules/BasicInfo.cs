@@ -5,6 +5,7 @@ namespace Brilator.KMS.Types.Rules
     [Serializable]
     public class BasicInfo
     {
+        public long ItemID { get; set; }
         public long RuleID { get; set; }
         public int LateAllowMinutes { get; set; }
         public int EarlyAllowMinutes { get; set; }
