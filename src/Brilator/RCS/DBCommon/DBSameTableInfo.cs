@@ -5,5 +5,6 @@ namespace Brilator.RCS.DBCommon
     [Serializable]
     public class DBSameTableInfo
     {
+        public string TableNames { get; set; }
     }
 }

@@ -1,167 +1,326 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using Brilator.KMS.Domain;
-using Brilator.KMS.Types;
-using Brilator.KMS.Types.Arrange;
-using Brilator.KMS.Types.Rules;
-using Brilator.KMS.Remoting;
+using System.Linq;
 using Brilator.KMS.Common.ReportDefine;
 using Brilator.KMS.Common.Item;
 using Brilator.KMS.Common.Report;
 using Brilator.RCS.DBCommon;
+using Dapper;
 
 namespace Brilator.KMS.DAO.DBAccess
 {
     public class ReportDefineDao : DaoBase, IReportDefineDao
     {
+        /// <summary>
+        /// 项目的类，下标即 RPTITEM.ITEMTYPE；0 原子项目为表的列，其余为自定义项目
+        /// </summary>
+        private static readonly Type[] ItemKinds = { typeof(DBAtomItem), typeof(DBConstantItem), typeof(DBFunctionItem), typeof(DBExpressCalcutedItem), typeof(DBCastItem), typeof(DBCaseItem) };
+        private IDbTransaction tx;
+
         public ReportDefineDao(IExecuteSql conn) : base(conn)
         {
         }
 
+        #region 共用
+        private void Run(string sql, object param)
+        {
+            Db.Execute(sql, param, tx);
+        }
+
+        /// <summary>
+        /// 在一个事务中执行（已在事务中时直接执行）
+        /// </summary>
+        private void InTx(Action action)
+        {
+            if (tx != null)
+            {
+                action();
+                return;
+            }
+            using (tx = Db.BeginTransaction())
+            {
+                action();
+                tx.Commit();
+            }
+            tx = null;
+        }
+
+        private long List<T>(out List<T> list, string table)
+        {
+            list = Query<T>("SELECT * FROM " + table);
+            return list.Count;
+        }
+
+        private IEnumerable<DBItem> Items(int kind)
+        {
+            return Db.Query(ItemKinds[kind], "SELECT * FROM RPTITEM WHERE ITEMTYPE = @kind", new { kind }).Cast<DBItem>();
+        }
+
+        private Dictionary<string, T> Items<T>() where T : DBItem
+        {
+            return Items(Array.IndexOf(ItemKinds, typeof(T))).Cast<T>().ToDictionary(i => i.ItemID);
+        }
+        #endregion
+
+        #region 报表
         public void GetReportInfo(out Dictionary<string, ReportInfo> dicReprotInfo)
         {
-            throw new NotImplementedException();
+            Dictionary<string, DBItem> items = Items(0).Concat(GetAllDBItemInfo().Values).ToDictionary(i => i.ItemID);
+            dicReprotInfo = Query<ReportInfo>("SELECT * FROM RPTREPORT").ToDictionary(r => r.ReportID);
+            foreach (ReportInfo r in dicReprotInfo.Values)
+            {
+                object id = new { r.ReportID };
+                r.Items = Query<string>("SELECT ITEMID FROM RPTREPORTITEM WHERE REPORTID = @ReportID ORDER BY ID", id).Select(i => items[i]).ToList();
+                r.TableJoins = Query<ReportTableJoin>("SELECT * FROM RPTTABLEJOIN WHERE REPORTID = @ReportID ORDER BY ID", id);
+                r.Conditions = Query<ReportInfoWhere>("SELECT * FROM RPTWHERE WHERE REPORTID = @ReportID", id);
+            }
         }
 
         public void DeleteReport(string reportID)
         {
-            throw new NotImplementedException();
+            InTx(() =>
+            {
+                Run("DELETE FROM RPTREPORT WHERE REPORTID = @reportID", new { reportID });
+                Run("DELETE FROM RPTREPORTITEM WHERE REPORTID = @reportID", new { reportID });
+                DeleteConditionByReportID(reportID);
+                DeleteTableJoinByReportID(reportID);
+            });
         }
 
         public void DeleteConditionByReportID(string reportID)
         {
-            throw new NotImplementedException();
+            Run("DELETE FROM RPTWHERE WHERE REPORTID = @reportID", new { reportID });
         }
 
         public void DeleteTableJoinByReportID(string reportID)
         {
-            throw new NotImplementedException();
+            Run("DELETE FROM RPTTABLEJOIN WHERE REPORTID = @reportID", new { reportID });
         }
 
         public void SaveCondition(List<ReportInfoWhere> listReportWhere)
         {
-            throw new NotImplementedException();
+            Run("INSERT INTO RPTWHERE (REPORTID, WHERESTR) VALUES (@ReportID, @WhereStr)", listReportWhere);
         }
 
         public void SaveTableJoin(List<ReportTableJoin> listReportTableJoin)
         {
-            throw new NotImplementedException();
+            Run("INSERT INTO RPTTABLEJOIN (REPORTID, JOINTYPE, TABLE1, COLUMN1, TABLE2, COLUMN2) VALUES (@ReportID, @JoinType, @Table1, @Column1, @Table2, @Column2)", listReportTableJoin);
         }
 
+        /// <summary>
+        /// 保存（替换）报表及其项目、条件与表连接
+        /// </summary>
         public void SaveReport(ReportInfo reportInfo)
         {
-            throw new NotImplementedException();
+            string reportID = reportInfo.ReportID;
+            reportInfo.Conditions.ForEach(w => w.ReportID = reportID);
+            reportInfo.TableJoins.ForEach(j => j.ReportID = reportID);
+            InTx(() =>
+            {
+                DeleteReport(reportID);
+                Run("INSERT INTO RPTREPORT (REPORTID, REPORTNAME, TABLENAMES) VALUES (@ReportID, @ReportName, @TableNames)", new { reportID, reportInfo.ReportName, reportInfo.TableNames });
+                Run("INSERT INTO RPTREPORTITEM (REPORTID, ITEMID) VALUES (@reportID, @ItemID)", reportInfo.Items.Select(i => new { reportID, i.ItemID }));
+                SaveCondition(reportInfo.Conditions);
+                SaveTableJoin(reportInfo.TableJoins);
+            });
         }
 
+        /// <summary>
+        /// 按报表的项目、主表、表连接与条件取数；列名为项目ID
+        /// </summary>
         public DataTable GetDtByStr(ReportInfo reportInfo)
         {
-            throw new NotImplementedException();
+            string sql = "SELECT " + string.Join(", ", reportInfo.Items.Select((i, n) => i.ItemExpress + " AS C" + n))
+                + " FROM " + reportInfo.TableNames.Split(',')[0]
+                + string.Concat(reportInfo.TableJoins.Select(j => string.Format(" {0} {1} ON {2}.{3} = {1}.{4}", j.JoinType, j.Table2, j.Table1, j.Column1, j.Column2)))
+                + (reportInfo.Conditions.Count == 0 ? "" : " WHERE " + string.Join(" AND ", reportInfo.Conditions.Select(w => "(" + w.WhereStr + ")")));
+            DataTable dt = new DataTable("Report");
+            using (IDataReader reader = Db.ExecuteReader(sql))
+            {
+                dt.Load(reader);
+            }
+            for (int n = 0; n < reportInfo.Items.Count; n++)
+            {
+                dt.Columns[n].ColumnName = reportInfo.Items[n].ItemID;
+            }
+            return dt;
         }
 
+        /// <summary>
+        /// SQL 能否执行（只编译，不执行）
+        /// </summary>
         public bool valiDateReport(string strSql)
         {
-            throw new NotImplementedException();
+            try
+            {
+                using (IDbCommand cmd = Db.CreateCommand())
+                {
+                    cmd.CommandText = strSql;
+                    cmd.Prepare();
+                }
+                return true;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
         }
 
+        /// <summary>
+        /// 由选中的项目得出取数的表（第一个为主表），并按表关系逐个连接其余的表
+        /// </summary>
+        public ReportInfo CreateDataTable(ReportInfo sourceReportInfo)
+        {
+            List<DBTableRelations> relations;
+            GetTableRelations(out relations);
+            List<string> tables = sourceReportInfo.Items.SelectMany(i => i.TableNames.Split(',')).Distinct().ToList();
+            List<string> joined = tables.Take(1).ToList();
+            sourceReportInfo.TableJoins = new List<ReportTableJoin>();
+            DBTableRelations rel;
+            while ((rel = relations.FirstOrDefault(x => joined.Contains(x.Table1) != joined.Contains(x.Table2) && tables.Contains(x.Table1) && tables.Contains(x.Table2))) != null)
+            {
+                bool forward = joined.Contains(rel.Table1);
+                ReportTableJoin join = forward
+                    ? new ReportTableJoin { Table1 = rel.Table1, Column1 = rel.Column1, Table2 = rel.Table2, Column2 = rel.Column2 }
+                    : new ReportTableJoin { Table1 = rel.Table2, Column1 = rel.Column2, Table2 = rel.Table1, Column2 = rel.Column1 };
+                join.ReportID = sourceReportInfo.ReportID;
+                join.JoinType = "LEFT JOIN";
+                sourceReportInfo.TableJoins.Add(join);
+                joined.Add(join.Table2);
+            }
+            sourceReportInfo.TableNames = string.Join(",", joined);
+            return sourceReportInfo;
+        }
+        #endregion
+
+        #region 元数据
         public long GetDBTableInfo(out List<DBTable> DBTableInfo)
         {
-            throw new NotImplementedException();
+            return List(out DBTableInfo, "RPTTABLE");
         }
 
         public long GetDBItemInfo(out List<DBAtomItem> DBItemInfo)
         {
-            throw new NotImplementedException();
+            DBItemInfo = GetAllAtomItem().Values.ToList();
+            return DBItemInfo.Count;
         }
 
         public long GetDBFunctionInfo(out List<DBFunction> DBFuctionInfo)
         {
-            throw new NotImplementedException();
+            return List(out DBFuctionInfo, "RPTFUNCTION");
         }
 
         public long GetReportBackgroundColor(out List<ReportBackgroundColor> ReportBackgroundColorInfo)
         {
-            throw new NotImplementedException();
+            return List(out ReportBackgroundColorInfo, "RPTCOLOR ORDER BY COLORID");
         }
 
         public long GetTableRelations(out List<DBTableRelations> DBTableRelationsInfo)
         {
-            throw new NotImplementedException();
+            return List(out DBTableRelationsInfo, "RPTRELATION");
         }
 
         public long GetDBExpressCalcutedInfo(out List<DBExpressCalcuted> DBExpressCalcutedInfo)
         {
-            throw new NotImplementedException();
+            return List(out DBExpressCalcutedInfo, "RPTEXPRESS");
         }
 
         public long GetDBCalInfo(out List<DBCal> DBCalInfo)
         {
-            throw new NotImplementedException();
+            return List(out DBCalInfo, "RPTCAL");
         }
 
         public long GetDBJoinInfo(out List<DBJoin> DBJoinInfo)
         {
-            throw new NotImplementedException();
+            return List(out DBJoinInfo, "RPTJOIN");
         }
 
         public long GetDBSameTableInfo(out List<DBSameTableInfo> DBSameTableInfo)
         {
-            throw new NotImplementedException();
+            return List(out DBSameTableInfo, "RPTSAMETABLE");
         }
+        #endregion
 
+        #region 项目
+        /// <summary>
+        /// 删除自定义项目；isModify 为修改前的删除，报表仍引用之，否则一并从报表中去掉
+        /// </summary>
         public void RemoveDbItem(DBItem dbItem, bool isModify)
         {
-            throw new NotImplementedException();
+            object id = new { dbItem.ItemID };
+            InTx(() =>
+            {
+                Run("DELETE FROM RPTITEM WHERE ITEMID = @ItemID AND ITEMTYPE > 0", id);
+                Run("DELETE FROM RPTCASEWHEN WHERE ITEMID = @ItemID", id);
+                if (!isModify)
+                {
+                    Run("DELETE FROM RPTREPORTITEM WHERE ITEMID = @ItemID", id);
+                }
+            });
         }
 
+        /// <summary>
+        /// 保存（替换）自定义项目，Case 项目连同其 When → Then
+        /// </summary>
         public void SaveDbItem(DBItem dbItem)
         {
-            throw new NotImplementedException();
+            DBCaseItem caseItem = dbItem as DBCaseItem;
+            InTx(() =>
+            {
+                RemoveDbItem(dbItem, true);
+                Run("INSERT INTO RPTITEM (ITEMID, ITEMTYPE, ITEMNAME, ITEMEXPRESS, TABLENAMES, DATATYPE) VALUES (@ItemID, @kind, @ItemName, @ItemExpress, @TableNames, @DataType)",
+                    new { dbItem.ItemID, kind = Array.IndexOf(ItemKinds, dbItem.GetType()), dbItem.ItemName, dbItem.ItemExpress, dbItem.TableNames, dbItem.DataType });
+                if (caseItem != null)
+                {
+                    Run("INSERT INTO RPTCASEWHEN (ITEMID, WHENSTR, THENSTR) VALUES (@ItemID, @Key, @Value)", caseItem.WhenThen.Select(p => new { caseItem.ItemID, p.Key, p.Value }));
+                }
+            });
         }
 
         public Dictionary<string, DBItem> GetAllDBItemInfo()
         {
-            throw new NotImplementedException();
+            return Enumerable.Range(1, ItemKinds.Length - 1).SelectMany(Items).ToDictionary(i => i.ItemID);
         }
 
         public Dictionary<string, DBAtomItem> GetAllAtomItem()
         {
-            throw new NotImplementedException();
+            return Items<DBAtomItem>();
         }
 
         public Dictionary<string, DBConstantItem> GetAllConstantItem()
         {
-            throw new NotImplementedException();
+            return Items<DBConstantItem>();
         }
 
         public Dictionary<string, DBFunctionItem> GetAllFunctionItemInfo()
         {
-            throw new NotImplementedException();
+            return Items<DBFunctionItem>();
         }
 
         public Dictionary<string, DBExpressCalcutedItem> GetAllExpressItemInfo()
         {
-            throw new NotImplementedException();
+            return Items<DBExpressCalcutedItem>();
         }
 
         public Dictionary<string, DBCastItem> GetAllCastInfo()
         {
-            throw new NotImplementedException();
+            return Items<DBCastItem>();
         }
 
         public Dictionary<string, DBCaseItem> GetAllCaseInfo()
         {
-            throw new NotImplementedException();
+            return Items<DBCaseItem>();
         }
 
+        /// <summary>
+        /// Case 项目ID → (When → Then)
+        /// </summary>
         public void GetAllCaseWhenInfo(out Dictionary<string, Dictionary<string, string>> caseThenWhen)
         {
-            throw new NotImplementedException();
+            caseThenWhen = Query<(string ItemID, string WhenStr, string ThenStr)>("SELECT ITEMID, WHENSTR, THENSTR FROM RPTCASEWHEN").GroupBy(r => r.ItemID)
+                .ToDictionary(g => g.Key, g => g.ToDictionary(r => r.WhenStr, r => r.ThenStr));
         }
-
-        public ReportInfo CreateDataTable(ReportInfo sourceReportInfo)
-        {
-            throw new NotImplementedException();
-        }
+        #endregion
     }
 }
