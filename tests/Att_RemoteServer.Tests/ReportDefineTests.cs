@@ -1,0 +1,97 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using Brilator.KMS.Common.Item;
+using Brilator.KMS.Common.ReportDefine;
+using Brilator.KMS.Domain;
+using Xunit;
+
+namespace Att_RemoteServer.Tests
+{
+    [Collection("Server")]
+    public class ReportDefineTests
+    {
+        private readonly ServerFixture fixture;
+
+        public ReportDefineTests(ServerFixture fixture)
+        {
+            this.fixture = fixture;
+        }
+
+        private static string Uid(string prefix)
+        {
+            return prefix + Guid.NewGuid().ToString("N").Substring(0, 8);
+        }
+
+        [Fact]
+        public void Metadata_DescribesTheProgramsTables()
+        {
+            var s = fixture.Server;
+            Assert.True(s.GetDBTableInfo(out var tables) > 0 && tables.Any(t => t.TableName == "BRANCH"));
+            Assert.True(s.GetDBItemInfo(out var items) > 0 && items.Any(i => i.ItemID == "EMPLOYEE.EMPLOYEENAME" && i.DataType == 37));
+            Assert.True(s.GetDBFunctionInfo(out _) > 0 && s.GetReportBackgroundColor(out _) > 0 && s.GetDBExpressCalcutedInfo(out _) > 0
+                && s.GetDBCalInfo(out _) > 0 && s.GetDBJoinInfo(out _) > 0 && s.GetDBSameTableInfo(out _) > 0);
+        }
+
+        [Fact]
+        public void Report_PutTogetherSavedReadBackAndRun()
+        {
+            var s = fixture.Server;
+            long dept = s.Brch_Add(new BranchInfo { BrchName = Uid("dept-") }), other = s.Brch_Add(new BranchInfo { BrchName = Uid("dept-") });
+            string[] codes = { Uid("e-"), Uid("e-"), Uid("e-") };
+            for (int i = 0; i < 3; i++)
+                s.Employee_Add(new EmployeeInfo { EmployeeCode = codes[i], EmployeeName = "N" + i, BrchID = i < 2 ? dept : other });
+            var atoms = s.GetAllAtomItem();
+            var report = new ReportInfo { ReportID = Uid("r-"), ReportName = "emps" };
+            report.Items.AddRange(new[] { "EMPLOYEE.EMPLOYEECODE", "EMPLOYEE.EMPLOYEENAME", "BRANCH.BRCHNAME" }.Select(id => atoms[id]));
+            report = s.CreateDataTable(report);
+            Assert.Equal("EMPLOYEE,BRANCH", report.TableNames);
+            Assert.Equal("EMPLOYEE.BRCHID = BRANCH.BRCHID", report.TableJoins.Select(j => $"{j.Table1}.{j.Column1} = {j.Table2}.{j.Column2}").Single());
+            report.Conditions.Add(new ReportInfoWhere { WhereStr = "BRANCH.BRCHID = " + dept });
+            s.SaveReport(report);
+
+            s.GetReportInfo(out var reports);
+            DataTable dt = s.GetDtByStr(reports[report.ReportID]);
+            Assert.Equal(codes.Take(2), dt.Rows.Cast<DataRow>().Select(r => (string)r["EMPLOYEE.EMPLOYEECODE"]).OrderBy(c => Array.IndexOf(codes, c)));
+            Assert.Equal(new[] { "N0", "N1" }, dt.Rows.Cast<DataRow>().Select(r => (string)r["EMPLOYEE.EMPLOYEENAME"]).OrderBy(n => n));
+
+            s.DeleteReport(report.ReportID);
+            s.GetReportInfo(out reports);
+            Assert.False(reports.ContainsKey(report.ReportID));
+        }
+
+        [Fact]
+        public void CustomItem_SavedChangedRemoved()
+        {
+            var s = fixture.Server;
+            var item = new DBCaseItem { ItemID = Uid("case-"), ItemName = "manual", ItemExpress = "CASE RCD.ISMANUAL WHEN TRUE THEN 'M' ELSE 'D' END", TableNames = "RCD", DataType = 37, WhenThen = new Dictionary<string, string> { { "TRUE", "'M'" } } };
+            s.SaveDbItem(item);
+            Assert.IsType<DBCaseItem>(s.GetAllDBItemInfo()[item.ItemID]);
+            item.ItemName = "changed";
+            item.WhenThen["FALSE"] = "'D'";
+            s.SaveDbItem(item);
+            Assert.Equal("changed", s.GetAllCaseInfo()[item.ItemID].ItemName);
+            s.GetAllCaseWhenInfo(out var caseWhen);
+            Assert.Equal("'D'", caseWhen[item.ItemID]["FALSE"]);
+            s.RemoveDbItem(item, false);
+            Assert.False(s.GetAllDBItemInfo().ContainsKey(item.ItemID));
+        }
+
+        [Fact]
+        public void ValiDateReport_FailsOnSqlThatCannotRun()
+        {
+            Assert.True(fixture.Server.valiDateReport("SELECT EMPLOYEECODE FROM EMPLOYEE"));
+            Assert.False(fixture.Server.valiDateReport("SELECT NOSUCHCOLUMN FROM EMPLOYEE"));
+        }
+
+        [Fact]
+        public void TypeHelpers_GiveFirebirdsTypes()
+        {
+            var s = fixture.Server;
+            Assert.Equal(16, s.GetAllDbDataType()["BIGINT"]);
+            Assert.Equal("VARCHAR", s.GetDbDataTypeByNumber(s.GetIDByName("VARCHAR")));
+            Assert.Equal("CAST(X AS VARCHAR(20))", s.GetCastStr("X", 37, 20));
+        }
+    }
+}
