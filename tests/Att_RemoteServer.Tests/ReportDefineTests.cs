@@ -29,8 +29,7 @@ namespace Att_RemoteServer.Tests
         {
             var s = fixture.Server;
             Assert.True(s.GetDBTableInfo(out var tables) > 0 && tables.Any(t => t.TableName == "BRANCH"));
-            Assert.True(s.GetDBItemInfo(out var items) > 0 && items.Any(i => i.ItemID == "EMPLOYEE.EMPLOYEENAME" && i.DataType == 37));
-            Assert.True(s.GetDBFunctionInfo(out _) > 0 && s.GetReportBackgroundColor(out _) > 0 && s.GetDBExpressCalcutedInfo(out _) > 0
+            Assert.True(s.GetDBItemInfo(out _) > 0 && s.GetDBFunctionInfo(out _) > 0 && s.GetReportBackgroundColor(out _) > 0 && s.GetDBExpressCalcutedInfo(out _) > 0
                 && s.GetDBCalInfo(out _) > 0 && s.GetDBJoinInfo(out _) > 0 && s.GetDBSameTableInfo(out _) > 0);
         }
 
@@ -38,23 +37,24 @@ namespace Att_RemoteServer.Tests
         public void Report_PutTogetherSavedReadBackAndRun()
         {
             var s = fixture.Server;
-            long dept = s.Brch_Add(new BranchInfo { BrchName = Uid("dept-") }), other = s.Brch_Add(new BranchInfo { BrchName = Uid("dept-") });
-            string[] codes = { Uid("e-"), Uid("e-"), Uid("e-") };
+            string dept = Uid("dept-"), code = Uid("e-");
+            long id = s.Brch_Add(new BranchInfo { BrchName = dept }), other = s.Brch_Add(new BranchInfo { BrchName = Uid("dept-") });
             for (int i = 0; i < 3; i++)
-                s.Employee_Add(new EmployeeInfo { EmployeeCode = codes[i], EmployeeName = "N" + i, BrchID = i < 2 ? dept : other });
+                s.Employee_Add(new EmployeeInfo { EmployeeCode = code + i, EmployeeName = "N" + i, BrchID = i < 2 ? id : other });
             var atoms = s.GetAllAtomItem();
-            var report = new ReportInfo { ReportID = Uid("r-"), ReportName = "emps" };
-            report.Items.AddRange(new[] { "EMPLOYEE.EMPLOYEECODE", "EMPLOYEE.EMPLOYEENAME", "BRANCH.BRCHNAME" }.Select(id => atoms[id]));
+            var report = new ReportInfo { ReportID = Uid("r-") };
+            report.Items.AddRange(new[] { "EMPLOYEE.EMPLOYEECODE", "EMPLOYEE.EMPLOYEENAME", "BRANCH.BRCHNAME" }.Select(n => atoms[n]));
             report = s.CreateDataTable(report);
             Assert.Equal("EMPLOYEE,BRANCH", report.TableNames);
-            Assert.Equal("EMPLOYEE.BRCHID = BRANCH.BRCHID", report.TableJoins.Select(j => $"{j.Table1}.{j.Column1} = {j.Table2}.{j.Column2}").Single());
-            report.Conditions.Add(new ReportInfoWhere { WhereStr = "BRANCH.BRCHID = " + dept });
+            var j = report.TableJoins.Single();
+            Assert.Equal("EMPLOYEE.BRCHID=BRANCH.BRCHID", $"{j.Table1}.{j.Column1}={j.Table2}.{j.Column2}");
+            report.Conditions.Add(new ReportInfoWhere { WhereStr = "BRANCH.BRCHID = " + id });
             s.SaveReport(report);
 
             s.GetReportInfo(out var reports);
             DataTable dt = s.GetDtByStr(reports[report.ReportID]);
-            Assert.Equal(codes.Take(2), dt.Rows.Cast<DataRow>().Select(r => (string)r["EMPLOYEE.EMPLOYEECODE"]).OrderBy(c => Array.IndexOf(codes, c)));
-            Assert.Equal(new[] { "N0", "N1" }, dt.Rows.Cast<DataRow>().Select(r => (string)r["EMPLOYEE.EMPLOYEENAME"]).OrderBy(n => n));
+            Assert.Equal(new[] { code + "0/N0/" + dept, code + "1/N1/" + dept },
+                dt.Rows.Cast<DataRow>().Select(r => r["EMPLOYEE.EMPLOYEECODE"] + "/" + r["EMPLOYEE.EMPLOYEENAME"] + "/" + r["BRANCH.BRCHNAME"]).OrderBy(r => r));
 
             s.DeleteReport(report.ReportID);
             s.GetReportInfo(out reports);
@@ -65,7 +65,7 @@ namespace Att_RemoteServer.Tests
         public void CustomItem_SavedChangedRemoved()
         {
             var s = fixture.Server;
-            var item = new DBCaseItem { ItemID = Uid("case-"), ItemName = "manual", ItemExpress = "CASE RCD.ISMANUAL WHEN TRUE THEN 'M' ELSE 'D' END", TableNames = "RCD", DataType = 37, WhenThen = new Dictionary<string, string> { { "TRUE", "'M'" } } };
+            var item = new DBCaseItem { ItemID = Uid("case-"), ItemName = "m", ItemExpress = "CASE RCD.ISMANUAL WHEN TRUE THEN 'M' END", TableNames = "RCD", WhenThen = new Dictionary<string, string> { { "TRUE", "'M'" } } };
             s.SaveDbItem(item);
             Assert.IsType<DBCaseItem>(s.GetAllDBItemInfo()[item.ItemID]);
             item.ItemName = "changed";

@@ -81,21 +81,26 @@ namespace Brilator.KMS.DAO.DBAccess
         {
             InTx(() =>
             {
-                Run("DELETE FROM RPTREPORT WHERE REPORTID = @reportID", new { reportID });
-                Run("DELETE FROM RPTREPORTITEM WHERE REPORTID = @reportID", new { reportID });
-                DeleteConditionByReportID(reportID);
-                DeleteTableJoinByReportID(reportID);
+                foreach (string table in new[] { "RPTREPORT", "RPTREPORTITEM", "RPTWHERE", "RPTTABLEJOIN" })
+                {
+                    DeleteByReport(table, reportID);
+                }
             });
+        }
+
+        private void DeleteByReport(string table, string reportID)
+        {
+            Run("DELETE FROM " + table + " WHERE REPORTID = @reportID", new { reportID });
         }
 
         public void DeleteConditionByReportID(string reportID)
         {
-            Run("DELETE FROM RPTWHERE WHERE REPORTID = @reportID", new { reportID });
+            DeleteByReport("RPTWHERE", reportID);
         }
 
         public void DeleteTableJoinByReportID(string reportID)
         {
-            Run("DELETE FROM RPTTABLEJOIN WHERE REPORTID = @reportID", new { reportID });
+            DeleteByReport("RPTTABLEJOIN", reportID);
         }
 
         public void SaveCondition(List<ReportInfoWhere> listReportWhere)
@@ -119,8 +124,8 @@ namespace Brilator.KMS.DAO.DBAccess
             InTx(() =>
             {
                 DeleteReport(reportID);
-                Run("INSERT INTO RPTREPORT (REPORTID, REPORTNAME, TABLENAMES) VALUES (@ReportID, @ReportName, @TableNames)", new { reportID, reportInfo.ReportName, reportInfo.TableNames });
-                Run("INSERT INTO RPTREPORTITEM (REPORTID, ITEMID) VALUES (@reportID, @ItemID)", reportInfo.Items.Select(i => new { reportID, i.ItemID }));
+                Run("INSERT INTO RPTREPORT (REPORTID, REPORTNAME, TABLENAMES) VALUES (@ReportID, @ReportName, @TableNames)", reportInfo);
+                Run("INSERT INTO RPTREPORTITEM (REPORTID, ITEMID) VALUES (@ReportID, @ItemID)", reportInfo.Items.Select(i => new { ReportID = reportID, i.ItemID }));
                 SaveCondition(reportInfo.Conditions);
                 SaveTableJoin(reportInfo.TableJoins);
             });
@@ -161,7 +166,7 @@ namespace Brilator.KMS.DAO.DBAccess
                 }
                 return true;
             }
-            catch (Exception)
+            catch
             {
                 return false;
             }
@@ -174,20 +179,15 @@ namespace Brilator.KMS.DAO.DBAccess
         {
             List<DBTableRelations> relations;
             GetTableRelations(out relations);
+            relations.AddRange(relations.Select(x => new DBTableRelations { Table1 = x.Table2, Column1 = x.Column2, Table2 = x.Table1, Column2 = x.Column1 }).ToList());
             List<string> tables = sourceReportInfo.Items.SelectMany(i => i.TableNames.Split(',')).Distinct().ToList();
             List<string> joined = tables.Take(1).ToList();
             sourceReportInfo.TableJoins = new List<ReportTableJoin>();
             DBTableRelations rel;
-            while ((rel = relations.FirstOrDefault(x => joined.Contains(x.Table1) != joined.Contains(x.Table2) && tables.Contains(x.Table1) && tables.Contains(x.Table2))) != null)
+            while ((rel = relations.FirstOrDefault(x => joined.Contains(x.Table1) && !joined.Contains(x.Table2) && tables.Contains(x.Table2))) != null)
             {
-                bool forward = joined.Contains(rel.Table1);
-                ReportTableJoin join = forward
-                    ? new ReportTableJoin { Table1 = rel.Table1, Column1 = rel.Column1, Table2 = rel.Table2, Column2 = rel.Column2 }
-                    : new ReportTableJoin { Table1 = rel.Table2, Column1 = rel.Column2, Table2 = rel.Table1, Column2 = rel.Column1 };
-                join.ReportID = sourceReportInfo.ReportID;
-                join.JoinType = "LEFT JOIN";
-                sourceReportInfo.TableJoins.Add(join);
-                joined.Add(join.Table2);
+                sourceReportInfo.TableJoins.Add(new ReportTableJoin { JoinType = "LEFT JOIN", Table1 = rel.Table1, Column1 = rel.Column1, Table2 = rel.Table2, Column2 = rel.Column2 });
+                joined.Add(rel.Table2);
             }
             sourceReportInfo.TableNames = string.Join(",", joined);
             return sourceReportInfo;
