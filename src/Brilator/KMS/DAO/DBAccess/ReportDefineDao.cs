@@ -180,7 +180,7 @@ namespace Brilator.KMS.DAO.DBAccess
             List<DBTableRelations> relations;
             GetTableRelations(out relations);
             relations.AddRange(relations.Select(x => new DBTableRelations { Table1 = x.Table2, Column1 = x.Column2, Table2 = x.Table1, Column2 = x.Column1 }).ToList());
-            List<string> tables = sourceReportInfo.Items.SelectMany(i => i.TableNames.Split(',')).Distinct().ToList();
+            List<string> tables = sourceReportInfo.Items.Where(i => !string.IsNullOrEmpty(i.TableNames)).SelectMany(i => i.TableNames.Split(',')).Distinct().ToList();
             List<string> joined = tables.Take(1).ToList();
             sourceReportInfo.TableJoins = new List<ReportTableJoin>();
             DBTableRelations rel;
