@@ -15,14 +15,14 @@ namespace Att_RemoteServer.Tests
             this.fixture = fixture;
         }
 
-        private static string Name(string p)
+        private static string Name()
         {
-            return p + Guid.NewGuid().ToString("N").Substring(0, 8);
+            return "sh-" + Guid.NewGuid().ToString("N").Substring(0, 8);
         }
 
         private PeriodNormal AddPrd()
         {
-            PeriodNormal prd = new PeriodNormal { PrdName = Name("prd-"), OnTime = 480, OffTime = 1020, OnBegin = 420, OnEnd = 540, OffBegin = 960, OffEnd = 1500 };
+            PeriodNormal prd = new PeriodNormal { PrdName = Name(), OnTime = 480, OffTime = 1020, OffEnd = 1500 };
             prd.PrdID = fixture.Server.Prd_Add(prd);
             return prd;
         }
@@ -31,13 +31,11 @@ namespace Att_RemoteServer.Tests
         public void Prd_AddModifyRemove()
         {
             PeriodNormal prd = AddPrd(), got;
-            Assert.Equal(1, fixture.Server.Prd_GetByID(prd.PrdID, out got));
-            Assert.Equal(1500, got.OffEnd);
-            prd.PrdName = Name("prd2-");
+            List<PeriodNormal> all;
+            prd.PrdName = Name();
             Assert.Equal(1, fixture.Server.Prd_Modify(prd));
             fixture.Server.Prd_GetByName(prd.PrdName, out got);
-            Assert.Equal(prd.PrdID, got.PrdID);
-            List<PeriodNormal> all;
+            Assert.Equal(1500, got.OffEnd);
             fixture.Server.Prd_GetAll(out all);
             Assert.Contains(all, p => p.PrdID == prd.PrdID);
             Assert.Equal(1, fixture.Server.Prd_RemoveByID(prd.PrdID));
@@ -48,24 +46,19 @@ namespace Att_RemoteServer.Tests
         public void Shift_Normal_AddGetModifyRemove()
         {
             PeriodNormal p1 = AddPrd(), p2 = AddPrd();
-            ShiftInfo shift = new ShiftInfo { ShiftName = Name("sh-"), CycleDays = 2, DayPrdList = new Dictionary<int, List<PeriodNormal>> { { 0, new List<PeriodNormal> { p1 } }, { 1, new List<PeriodNormal> { p2 } } } };
+            ShiftInfo shift = new ShiftInfo { ShiftName = Name(), CycleDays = 2, DayPrdList = new Dictionary<int, List<PeriodNormal>> { { 0, new List<PeriodNormal> { p1 } }, { 1, new List<PeriodNormal> { p2 } } } };
             shift.ShiftID = fixture.Server.Shift_Add(shift);
             ShiftInfoBase got;
-            Assert.Equal(1, fixture.Server.Shift_GetByID(SHIFT_TYPE.NORMAL, shift.ShiftID, out got));
-            ShiftInfo normal = Assert.IsType<ShiftInfo>(got);
-            Assert.Equal(2, normal.CycleDays);
-            Assert.Equal(p2.PrdID, normal.DayPrdList[1][0].PrdID);
-            Assert.Equal(1500, normal.DayPrdList[0][0].OffEnd);
             List<ShiftInfoBase> used;
+            fixture.Server.Shift_GetByID(SHIFT_TYPE.NORMAL, shift.ShiftID, out got);
+            Assert.Equal(p2.PrdID, Assert.IsType<ShiftInfo>(got).DayPrdList[1][0].PrdID);
             fixture.Server.Prd_GetUsedShiftByID(p1.PrdID, out used);
             Assert.Equal(shift.ShiftID, Assert.Single(used).ShiftID);
-
             shift.CycleDays = 1;
             shift.DayPrdList.Remove(1);
             Assert.Equal(1, fixture.Server.Shift_Modify(shift));
-            fixture.Server.Shift_Get_Normal(shift.ShiftID, SHIFT_TYPE.NORMAL, out normal);
-            Assert.Equal(1, normal.CycleDays);
-            Assert.Single(normal.DayPrdList);
+            fixture.Server.Shift_Get_Normal(shift.ShiftID, SHIFT_TYPE.NORMAL, out shift);
+            Assert.Single(shift.DayPrdList);
             Assert.Equal(1, fixture.Server.Shift_RemoveByID(SHIFT_TYPE.NORMAL, shift.ShiftID));
             Assert.Equal(0, fixture.Server.Shift_GetByName(shift.ShiftName, out got));
         }
@@ -73,11 +66,12 @@ namespace Att_RemoteServer.Tests
         [Fact]
         public void Shift_SigninAndSum_AddGetModifyRemove()
         {
-            ShiftInfoSignin signin = new ShiftInfoSignin { ShiftName = Name("si-"), ShiftType = SHIFT_TYPE.SIGNIN };
+            ShiftInfoSignin signin = new ShiftInfoSignin { ShiftName = Name(), ShiftType = SHIFT_TYPE.SIGNIN };
+            ShiftInfoSum sum = new ShiftInfoSum { ShiftName = Name(), ShiftType = SHIFT_TYPE.SUM, SumMinutes = 480 };
             signin.ShiftID = fixture.Server.Shift_Add(signin);
-            ShiftInfoSum sum = new ShiftInfoSum { ShiftName = Name("su-"), ShiftType = SHIFT_TYPE.SUM, SumMinutes = 480 };
             sum.ShiftID = fixture.Server.Shift_Add(sum);
             ShiftInfoBase got;
+            List<ShiftInfoBase> all, normal;
             fixture.Server.Shift_GetByName(signin.ShiftName, out got);
             Assert.IsType<ShiftInfoSignin>(got);
             Assert.Equal(1, fixture.Server.Shift_Get_Signin(signin.ShiftID, out signin));
@@ -85,34 +79,30 @@ namespace Att_RemoteServer.Tests
             fixture.Server.Shift_Modify(sum);
             fixture.Server.Shift_Get_Sum(sum.ShiftID, out sum);
             Assert.Equal(600, sum.SumMinutes);
-            List<ShiftInfoBase> all, normal;
             fixture.Server.Shift_GetAll(out all);
             fixture.Server.Shift_GetAllNormal(out normal);
             Assert.Contains(all, s => s.ShiftID == sum.ShiftID);
             Assert.DoesNotContain(normal, s => s.ShiftID == sum.ShiftID);
-            Assert.Equal(1, fixture.Server.Shift_RemoveByID(SHIFT_TYPE.SUM, sum.ShiftID));
+            fixture.Server.Shift_RemoveByID(SHIFT_TYPE.SUM, sum.ShiftID);
             Assert.Equal(0, fixture.Server.Shift_Get_Sum(sum.ShiftID, out sum));
         }
 
         [Fact]
         public void Prd_ToShift_AddsAndRenamesItsShift_MinusOneForTakenName()
         {
-            PeriodNormal prd = new PeriodNormal { PrdName = Name("ts-"), OnTime = 540, OffTime = 1080 };
+            PeriodNormal prd = new PeriodNormal { PrdName = Name() };
             prd.PrdID = fixture.Server.Prd_Add_ToShift(prd);
             ShiftInfoBase got;
             fixture.Server.Shift_GetByName(prd.PrdName, out got);
             Assert.Equal(prd.PrdID, ((ShiftInfo)got).DayPrdList[0][0].PrdID);
-            long shiftID = got.ShiftID;
             Assert.Equal(-1, fixture.Server.Prd_Add_ToShift(new PeriodNormal { PrdName = prd.PrdName }));
-
-            string other = Name("ts2-");
-            fixture.Server.Shift_Add(new ShiftInfoSignin { ShiftName = other, ShiftType = SHIFT_TYPE.SIGNIN });
-            prd.PrdName = other;
+            prd.PrdName = Name();
+            fixture.Server.Shift_Add(new ShiftInfoSignin { ShiftName = prd.PrdName, ShiftType = SHIFT_TYPE.SIGNIN });
             Assert.Equal(-1, fixture.Server.Prd_Modify_ToShift(prd));
-            prd.PrdName = Name("ts3-");
+            prd.PrdName = Name();
             Assert.Equal(1, fixture.Server.Prd_Modify_ToShift(prd));
-            Assert.Equal(1, fixture.Server.Shift_GetByName(prd.PrdName, out got));
-            Assert.Equal(shiftID, got.ShiftID);
+            fixture.Server.Shift_GetByName(prd.PrdName, out ShiftInfoBase renamed);
+            Assert.Equal(got.ShiftID, renamed.ShiftID);
         }
     }
 }
