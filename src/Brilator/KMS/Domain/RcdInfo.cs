@@ -16,6 +16,6 @@ namespace Brilator.KMS.Domain
         public long OPID { get; set; }
         public IMG_STATUS ImgStatus { get; set; }
         public byte[] RcdImg { get; set; }
-        public RCD_ISVALIDATE IsValidate { get; set; }
+        public RCD_ISVALIDATE IsValidate { get; set; } = RCD_ISVALIDATE.VALID;
     }
 }

@@ -10,6 +10,7 @@ using Brilator.KMS.Common.ReportDefine;
 using Brilator.KMS.Common.Item;
 using Brilator.KMS.Common.Report;
 using Brilator.RCS.DBCommon;
+using Dapper;
 
 namespace Brilator.KMS.DAO.DBAccess
 {
@@ -19,64 +20,105 @@ namespace Brilator.KMS.DAO.DBAccess
         {
         }
 
+        #region 设备
+
+        /// <summary>
+        /// 新增设备；给出在线管理员时同时把设备授权给该管理员
+        /// </summary>
         public long Dev_Add(DevInfo DevObj, int? onlineUserAdminID)
         {
-            throw new NotImplementedException();
+            using (IDbTransaction tx = Db.BeginTransaction())
+            {
+                long id = Db.ExecuteScalar<long>("INSERT INTO DEVICE (DEVNAME, DEVIP, DEVPORT, DEVSN) VALUES (@DevName, @DevIP, @DevPort, @DevSN) RETURNING DEVID", DevObj, tx);
+                if (onlineUserAdminID.HasValue)
+                    Db.Execute("INSERT INTO ADMINDEVICE (ADMINID, DEVID) VALUES (@onlineUserAdminID, @id)", new { onlineUserAdminID, id }, tx);
+                tx.Commit();
+                return id;
+            }
         }
 
         public long Dev_RemoveByID(long DevID)
         {
-            throw new NotImplementedException();
+            return RemoveDev("WHERE DEVID = @DevID", new { DevID });
         }
 
         public long Dev_RemoveAll()
         {
-            throw new NotImplementedException();
+            return RemoveDev("", null);
+        }
+
+        /// <summary>
+        /// 删除设备，连同它的设备管理员和管理员授权；返回删除的设备数
+        /// </summary>
+        private long RemoveDev(string where, object param)
+        {
+            Execute("DELETE FROM ADMINDEVICE " + where, param);
+            Execute("DELETE FROM DEVADMIN " + where, param);
+            return Execute("DELETE FROM DEVICE " + where, param);
         }
 
         public long Dev_Modify(DevInfo DevObj)
         {
-            throw new NotImplementedException();
+            return Execute("UPDATE DEVICE SET DEVNAME = @DevName, DEVIP = @DevIP, DEVPORT = @DevPort, DEVSN = @DevSN WHERE DEVID = @DevID", DevObj);
         }
 
         public long Dev_GetByID(long DevID, out DevInfo DevObj)
         {
-            throw new NotImplementedException();
+            DevObj = QueryFirst<DevInfo>("SELECT * FROM DEVICE WHERE DEVID = @DevID", new { DevID });
+            return DevObj == null ? 0 : 1;
         }
 
+        /// <summary>
+        /// 全部设备；给出在线管理员时只列该管理员被授权的设备
+        /// </summary>
         public long Dev_GetAll(out List<DevInfo> DevList, int? onlineUserAdminID)
         {
-            throw new NotImplementedException();
+            DevList = onlineUserAdminID.HasValue
+                ? Query<DevInfo>("SELECT d.* FROM DEVICE d JOIN ADMINDEVICE a ON a.DEVID = d.DEVID WHERE a.ADMINID = @onlineUserAdminID ORDER BY d.DEVID", new { onlineUserAdminID })
+                : Query<DevInfo>("SELECT * FROM DEVICE ORDER BY DEVID");
+            return DevList.Count;
         }
+
+        #endregion
+
+        #region 设备管理员
 
         public long DevAdmin_Add(DevAdminInfo devAdmin)
         {
-            throw new NotImplementedException();
+            return Insert("INSERT INTO DEVADMIN (DEVID, EMPLOYEEID, ADMINLEVEL) VALUES (@DevID, @EmployeeID, @AdminLevel) RETURNING DEVADMINID", devAdmin);
         }
 
         public long DevAdmin_RemoveByID(long devAdminID)
         {
-            throw new NotImplementedException();
+            return Execute("DELETE FROM DEVADMIN WHERE DEVADMINID = @devAdminID", new { devAdminID });
         }
 
         public long DevAdmin_Modify(DevAdminInfo devAdmin)
         {
-            throw new NotImplementedException();
+            return Execute("UPDATE DEVADMIN SET DEVID = @DevID, EMPLOYEEID = @EmployeeID, ADMINLEVEL = @AdminLevel WHERE DEVADMINID = @DevAdminID", devAdmin);
         }
 
         public long DevAdmin_GetByID(long devAdminID, out DevAdminInfo devAdmin)
         {
-            throw new NotImplementedException();
+            devAdmin = QueryFirst<DevAdminInfo>("SELECT * FROM DEVADMIN WHERE DEVADMINID = @devAdminID", new { devAdminID });
+            return devAdmin == null ? 0 : 1;
         }
 
+        /// <summary>
+        /// condition 是客户端给的 SQL 条件（WHERE 之后的部分），原样拼接
+        /// </summary>
         public long DevAdmin_GetByCondition(string condition, out List<DevAdminInfo> devAdmin)
         {
-            throw new NotImplementedException();
+            devAdmin = Query<DevAdminInfo>("SELECT * FROM DEVADMIN WHERE " + condition + " ORDER BY DEVADMINID");
+            return devAdmin.Count;
         }
 
         public long DevAdmin_GetAll(out List<DevAdminInfo> devAdminList)
         {
-            throw new NotImplementedException();
+            devAdminList = Query<DevAdminInfo>("SELECT * FROM DEVADMIN ORDER BY DEVADMINID");
+            return devAdminList.Count;
         }
+
+        #endregion
     }
 }
