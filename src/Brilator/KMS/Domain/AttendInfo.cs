@@ -1,9 +1,45 @@
 using System;
+using Brilator.KMS.Types;
 
 namespace Brilator.KMS.Domain
 {
+    /// <summary>
+    /// 一人一天的考勤结果（表 ATTEND）；时长为分钟，次数按时段计
+    /// </summary>
     [Serializable]
     public class AttendInfo
     {
+        public long AttID { get; set; }
+        public long EmployeeID { get; set; }
+        public DateTime AttDate { get; set; }
+        public long ShiftID { get; set; }
+        public SHIFT_TYPE ShiftType { get; set; }
+        /// <summary>
+        /// 0 工作日；否则为规则中的非正常日类型（UnNormalDayInfo.DayType），班次当天无时段为休息日
+        /// </summary>
+        public short DayType { get; set; }
+        public int DueMinutes { get; set; }
+        public int WorkMinutes { get; set; }
+        public int LateCount { get; set; }
+        public int LateMinutes { get; set; }
+        public short LateLevel { get; set; }
+        public int EarlyCount { get; set; }
+        public int EarlyMinutes { get; set; }
+        public short EarlyLevel { get; set; }
+        public int AbsentCount { get; set; }
+        public int AbsentMinutes { get; set; }
+        /// <summary>
+        /// 缺上班或下班卡的时段数
+        /// </summary>
+        public int MissCount { get; set; }
+        public int LeaveMinutes { get; set; }
+        public int TripMinutes { get; set; }
+        public int OverTimeMinutes { get; set; }
+        /// <summary>
+        /// 所用打卡时间，如 "07:55,12:00"
+        /// </summary>
+        public string Punches { get; set; }
+        public bool IsManual { get; set; }
+        public string Remark { get; set; }
     }
 }

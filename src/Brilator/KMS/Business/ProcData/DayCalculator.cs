@@ -1,0 +1,177 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Brilator.KMS.Domain;
+using Brilator.KMS.Types;
+using Brilator.KMS.Types.Arrange;
+using Brilator.KMS.Types.Rules;
+
+namespace Brilator.KMS.Business.ProcData
+{
+    /// <summary>
+    /// 按考勤规则计算一人一天的结果
+    /// </summary>
+    internal class DayCalculator
+    {
+        /// <summary>
+        /// 调整类型（PeriodBase.AdjustType）
+        /// </summary>
+        public const short ADJUST_LEAVE = 1, ADJUST_TRIP = 2, ADJUST_OVERTIME = 3;
+        /// <summary>
+        /// 日类型：工作日；班次当天没有时段的休息日（节假日等取规则的 UnNormalDayInfo.DayType）
+        /// </summary>
+        public const short DAY_WORK = 0, DAY_REST = 1;
+
+        private readonly BasicInfo basic;
+        private readonly List<LateLevelInfo> lateLevels, earlyLevels;
+        private readonly List<UnNormalDayInfo> unNormalDays;
+
+        public DayCalculator(AttRuleInfo rule)
+        {
+            basic = rule.BasicInfoList?.FirstOrDefault() ?? new BasicInfo();
+            lateLevels = rule.LateLevelList ?? new List<LateLevelInfo>();
+            earlyLevels = (rule.LeaveEarlyLevelList ?? new List<LeaveEarlyLevelInfo>()).Select(l => new LateLevelInfo { Level = l.Level, MinMinutes = l.MinMinutes, MaxMinutes = l.MaxMinutes }).ToList();
+            unNormalDays = rule.UnNormalDayList ?? new List<UnNormalDayInfo>();
+        }
+
+        /// <param name="rcds">此人按时间排序的打卡</param>
+        /// <param name="adjusts">此人的调整</param>
+        /// <param name="used">已用的打卡；本日所用者加入其中</param>
+        public AttendInfo Calc(long employeeID, DateTime day, ShiftInfoBase shift, List<RcdRet> rcds, List<PeriodBase> adjusts, List<RcdRet> used)
+        {
+            List<PeriodNormal> periods = Periods(shift as ShiftInfo, day);
+            AttendInfo att = new AttendInfo
+            {
+                EmployeeID = employeeID,
+                AttDate = day,
+                ShiftID = shift?.ShiftID ?? 0,
+                ShiftType = shift?.ShiftType ?? SHIFT_TYPE.NORMAL,
+                DayType = periods.Count == 0 ? DAY_REST : unNormalDays.Where(u => u.BeginDate.Date <= day && u.EndDate.Date >= day).Select(u => u.DayType).FirstOrDefault()
+            };
+            int usedBefore = used.Count;
+            foreach (PeriodNormal prd in periods)
+            {
+                Period(att, prd, rcds, adjusts, used);
+            }
+            att.OverTimeMinutes += Overlap(day, day.AddDays(1), adjusts.Where(a => a.AdjustType == ADJUST_OVERTIME && a.OverTimeStatus == OVERTIMESTATUS.APPROVED));
+            if (att.OverTimeMinutes < basic.OverTimeMinMinutes)
+            {
+                att.OverTimeMinutes = 0;
+            }
+            att.LateLevel = Level(lateLevels, att.LateMinutes);
+            att.EarlyLevel = Level(earlyLevels, att.EarlyMinutes);
+            att.Punches = string.Join(",", used.Skip(usedBefore).OrderBy(r => r.RcdTime).Select(r => r.RcdTime.ToString("HH:mm")));
+            return att;
+        }
+
+        /// <summary>
+        /// 一个时段：取窗口内的上下班卡，算迟到、早退、旷工、缺卡、请假、出差与工作分钟
+        /// </summary>
+        private void Period(AttendInfo att, PeriodNormal prd, List<RcdRet> rcds, List<PeriodBase> adjusts, List<RcdRet> used)
+        {
+            DateTime on = att.AttDate.AddMinutes(prd.OnTime), off = att.AttDate.AddMinutes(prd.OffTime);
+            RcdRet onRcd = Punch(att.AttDate, prd.OnBegin, prd.OnEnd, rcds, used, true);
+            RcdRet offRcd = Punch(att.AttDate, prd.OffBegin, prd.OffEnd, rcds, used, false);
+            if (att.DayType != DAY_WORK)
+            {
+                // 休息日、节假日上班计为加班
+                att.OverTimeMinutes += Worked(on, off, onRcd, offRcd);
+                return;
+            }
+            List<PeriodBase> away = adjusts.Where(a => a.AdjustType == ADJUST_LEAVE || a.AdjustType == ADJUST_TRIP).ToList();
+            att.DueMinutes += Minutes(on, off);
+            att.LeaveMinutes += Overlap(on, off, away.Where(a => a.AdjustType == ADJUST_LEAVE));
+            att.TripMinutes += Overlap(on, off, away.Where(a => a.AdjustType == ADJUST_TRIP));
+            // 请假、出差盖住的上班（下班）时刻移到其结束（开始）
+            foreach (PeriodBase a in away)
+            {
+                on = a.BeginTime <= on && a.EndTime > on ? a.EndTime : on;
+                off = a.BeginTime < off && a.EndTime >= off ? a.BeginTime : off;
+            }
+            if (on >= off)
+            {
+                return;
+            }
+            if (onRcd == null && offRcd == null)
+            {
+                att.AbsentCount++;
+                att.AbsentMinutes += Minutes(on, off);
+                return;
+            }
+            if (onRcd == null || offRcd == null)
+            {
+                att.MissCount++;
+            }
+            int late = onRcd == null ? 0 : Minutes(on, onRcd.RcdTime);
+            if (late > basic.LateAllowMinutes)
+            {
+                att.LateCount++;
+                att.LateMinutes += late;
+            }
+            int early = offRcd == null ? 0 : Minutes(offRcd.RcdTime, off);
+            if (early > basic.EarlyAllowMinutes)
+            {
+                att.EarlyCount++;
+                att.EarlyMinutes += early;
+            }
+            att.WorkMinutes += Worked(on, off, onRcd, offRcd);
+        }
+
+        /// <summary>
+        /// 班次在这一天（周期中的第几天，自 0001-01-01 起算）的时段
+        /// </summary>
+        private static List<PeriodNormal> Periods(ShiftInfo shift, DateTime day)
+        {
+            List<PeriodNormal> list = null;
+            if (shift != null && shift.DayPrdList != null)
+            {
+                shift.DayPrdList.TryGetValue((day - DateTime.MinValue).Days % Math.Max(1, shift.CycleDays), out list);
+            }
+            return list ?? new List<PeriodNormal>();
+        }
+
+        /// <summary>
+        /// 窗口 [begin, end]（当天零点起的分钟）内未用的第一张（first）或最后一张卡
+        /// </summary>
+        private static RcdRet Punch(DateTime day, int begin, int end, List<RcdRet> rcds, List<RcdRet> used, bool first)
+        {
+            List<RcdRet> inWindow = rcds.Where(r => r.RcdTime >= day.AddMinutes(begin) && r.RcdTime <= day.AddMinutes(end) && !used.Contains(r)).ToList();
+            RcdRet rcd = first ? inWindow.FirstOrDefault() : inWindow.LastOrDefault();
+            if (rcd != null)
+            {
+                used.Add(rcd);
+            }
+            return rcd;
+        }
+
+        private static int Worked(DateTime on, DateTime off, RcdRet onRcd, RcdRet offRcd)
+        {
+            return onRcd == null || offRcd == null ? 0 : Minutes(Max(on, onRcd.RcdTime), Min(off, offRcd.RcdTime));
+        }
+
+        private static int Overlap(DateTime begin, DateTime end, IEnumerable<PeriodBase> adjusts)
+        {
+            return adjusts.Sum(a => Minutes(Max(begin, a.BeginTime), Min(end, a.EndTime)));
+        }
+
+        private static short Level(List<LateLevelInfo> levels, int minutes)
+        {
+            return levels.Where(l => minutes > 0 && l.MinMinutes <= minutes && minutes <= l.MaxMinutes).Select(l => l.Level).FirstOrDefault();
+        }
+
+        private static int Minutes(DateTime from, DateTime to)
+        {
+            return Math.Max(0, (int)(to - from).TotalMinutes);
+        }
+
+        private static DateTime Max(DateTime a, DateTime b)
+        {
+            return a > b ? a : b;
+        }
+
+        private static DateTime Min(DateTime a, DateTime b)
+        {
+            return a < b ? a : b;
+        }
+    }
+}
