@@ -14,11 +14,7 @@ namespace Brilator.KMS.Business.ProcData
     internal class DayCalculator
     {
         /// <summary>
-        /// 调整类型（PeriodBase.AdjustType）
-        /// </summary>
-        public const short ADJUST_LEAVE = 1, ADJUST_TRIP = 2, ADJUST_OVERTIME = 3;
-        /// <summary>
-        /// 日类型：工作日；班次当天没有时段的休息日（节假日等取规则的 UnNormalDayInfo.DayType）
+        /// 日类型：工作日，休息日（班次当天没有时段）；节假日等取规则的 UnNormalDayInfo.DayType
         /// </summary>
         public const short DAY_WORK = 0, DAY_REST = 1;
 
@@ -30,7 +26,7 @@ namespace Brilator.KMS.Business.ProcData
         {
             basic = rule.BasicInfoList?.FirstOrDefault() ?? new BasicInfo();
             lateLevels = rule.LateLevelList ?? new List<LateLevelInfo>();
-            earlyLevels = (rule.LeaveEarlyLevelList ?? new List<LeaveEarlyLevelInfo>()).Select(l => new LateLevelInfo { Level = l.Level, MinMinutes = l.MinMinutes, MaxMinutes = l.MaxMinutes }).ToList();
+            earlyLevels = rule.LeaveEarlyLevelList?.Select(l => new LateLevelInfo { Level = l.Level, MinMinutes = l.MinMinutes, MaxMinutes = l.MaxMinutes }).ToList() ?? new List<LateLevelInfo>();
             unNormalDays = rule.UnNormalDayList ?? new List<UnNormalDayInfo>();
         }
 
@@ -40,24 +36,14 @@ namespace Brilator.KMS.Business.ProcData
         public AttendInfo Calc(long employeeID, DateTime day, ShiftInfoBase shift, List<RcdRet> rcds, List<PeriodBase> adjusts, List<RcdRet> used)
         {
             List<PeriodNormal> periods = Periods(shift as ShiftInfo, day);
-            AttendInfo att = new AttendInfo
-            {
-                EmployeeID = employeeID,
-                AttDate = day,
-                ShiftID = shift?.ShiftID ?? 0,
-                ShiftType = shift?.ShiftType ?? SHIFT_TYPE.NORMAL,
-                DayType = periods.Count == 0 ? DAY_REST : unNormalDays.Where(u => u.BeginDate.Date <= day && u.EndDate.Date >= day).Select(u => u.DayType).FirstOrDefault()
-            };
+            AttendInfo att = new AttendInfo { EmployeeID = employeeID, AttDate = day, ShiftID = shift?.ShiftID ?? 0, ShiftType = shift?.ShiftType ?? SHIFT_TYPE.NORMAL };
+            att.DayType = periods.Count == 0 ? DAY_REST : unNormalDays.Where(u => u.BeginDate.Date <= day && u.EndDate.Date >= day).Select(u => u.DayType).FirstOrDefault();
             int usedBefore = used.Count;
             foreach (PeriodNormal prd in periods)
-            {
                 Period(att, prd, rcds, adjusts, used);
-            }
-            att.OverTimeMinutes += Overlap(day, day.AddDays(1), adjusts.Where(a => a.AdjustType == ADJUST_OVERTIME && a.OverTimeStatus == OVERTIMESTATUS.APPROVED));
+            att.OverTimeMinutes += Overlap(day, day.AddDays(1), adjusts.Where(a => a.AdjustType == PeriodBase.OVERTIME && a.OverTimeStatus == OVERTIMESTATUS.APPROVED));
             if (att.OverTimeMinutes < basic.OverTimeMinMinutes)
-            {
                 att.OverTimeMinutes = 0;
-            }
             att.LateLevel = Level(lateLevels, att.LateMinutes);
             att.EarlyLevel = Level(earlyLevels, att.EarlyMinutes);
             att.Punches = string.Join(",", used.Skip(usedBefore).OrderBy(r => r.RcdTime).Select(r => r.RcdTime.ToString("HH:mm")));
@@ -78,20 +64,17 @@ namespace Brilator.KMS.Business.ProcData
                 att.OverTimeMinutes += Worked(on, off, onRcd, offRcd);
                 return;
             }
-            List<PeriodBase> away = adjusts.Where(a => a.AdjustType == ADJUST_LEAVE || a.AdjustType == ADJUST_TRIP).ToList();
             att.DueMinutes += Minutes(on, off);
-            att.LeaveMinutes += Overlap(on, off, away.Where(a => a.AdjustType == ADJUST_LEAVE));
-            att.TripMinutes += Overlap(on, off, away.Where(a => a.AdjustType == ADJUST_TRIP));
+            att.LeaveMinutes += Overlap(on, off, adjusts.Where(a => a.AdjustType == PeriodBase.VACATION));
+            att.TripMinutes += Overlap(on, off, adjusts.Where(a => a.AdjustType == PeriodBase.OUT));
             // 请假、出差盖住的上班（下班）时刻移到其结束（开始）
-            foreach (PeriodBase a in away)
+            foreach (PeriodBase a in adjusts.Where(a => a.AdjustType == PeriodBase.VACATION || a.AdjustType == PeriodBase.OUT))
             {
                 on = a.BeginTime <= on && a.EndTime > on ? a.EndTime : on;
                 off = a.BeginTime < off && a.EndTime >= off ? a.BeginTime : off;
             }
             if (on >= off)
-            {
                 return;
-            }
             if (onRcd == null && offRcd == null)
             {
                 att.AbsentCount++;
@@ -99,16 +82,13 @@ namespace Brilator.KMS.Business.ProcData
                 return;
             }
             if (onRcd == null || offRcd == null)
-            {
                 att.MissCount++;
-            }
-            int late = onRcd == null ? 0 : Minutes(on, onRcd.RcdTime);
+            int late = onRcd == null ? 0 : Minutes(on, onRcd.RcdTime), early = offRcd == null ? 0 : Minutes(offRcd.RcdTime, off);
             if (late > basic.LateAllowMinutes)
             {
                 att.LateCount++;
                 att.LateMinutes += late;
             }
-            int early = offRcd == null ? 0 : Minutes(offRcd.RcdTime, off);
             if (early > basic.EarlyAllowMinutes)
             {
                 att.EarlyCount++;
@@ -118,15 +98,12 @@ namespace Brilator.KMS.Business.ProcData
         }
 
         /// <summary>
-        /// 班次在这一天（周期中的第几天，自 0001-01-01 起算）的时段
+        /// 班次在这一天的时段：周期中的第几天从 0 起，自 0001-01-01（星期一）算起
         /// </summary>
         private static List<PeriodNormal> Periods(ShiftInfo shift, DateTime day)
         {
             List<PeriodNormal> list = null;
-            if (shift != null && shift.DayPrdList != null)
-            {
-                shift.DayPrdList.TryGetValue((day - DateTime.MinValue).Days % Math.Max(1, shift.CycleDays), out list);
-            }
+            shift?.DayPrdList?.TryGetValue((day - DateTime.MinValue).Days % Math.Max(1, shift.CycleDays), out list);
             return list ?? new List<PeriodNormal>();
         }
 
@@ -138,9 +115,7 @@ namespace Brilator.KMS.Business.ProcData
             List<RcdRet> inWindow = rcds.Where(r => r.RcdTime >= day.AddMinutes(begin) && r.RcdTime <= day.AddMinutes(end) && !used.Contains(r)).ToList();
             RcdRet rcd = first ? inWindow.FirstOrDefault() : inWindow.LastOrDefault();
             if (rcd != null)
-            {
                 used.Add(rcd);
-            }
             return rcd;
         }
 

@@ -126,11 +126,8 @@ namespace Brilator.KMS.Business.ProcData
         private static AttRuleInfo DefaultRule(IExecuteSql conn)
         {
             IRuleDao ruleDao = new RuleDao(conn);
-            List<AttRuleInfo> list;
             AttRuleInfo rule;
-            ruleDao.AttRule_Init();
-            ruleDao.AttRule_GetAll(out list);
-            ruleDao.AttRule_GetByID(list.Min(r => r.RuleID), out rule);
+            ruleDao.AttRule_GetByID(ruleDao.AttRule_Init(), out rule);
             return rule;
         }
     }

@@ -29,40 +29,22 @@ namespace Brilator.KMS.DAO.DBAccess
 
         public long Cal_GetEmployeeIDListByPrdID(List<long> prdIDList, out string employeeIDList)
         {
-            IShiftDao shiftDao = new ShiftDao(conn);
-            List<long> shiftIDList = new List<long>();
-            foreach (long prdID in prdIDList)
-            {
-                List<ShiftInfoBase> listShift;
-                shiftDao.Prd_GetUsedShiftByID(prdID, out listShift);
-                shiftIDList.AddRange(listShift.Select(s => s.ShiftID));
-            }
-            return Cal_GetEmployeeIDListByShift(shiftIDList.Distinct().ToList(), SHIFT_TYPE.NORMAL, out employeeIDList);
+            return ByShift("(SELECT SHIFTID FROM SHIFTPERIOD WHERE PRDID IN @ids)", SHIFT_TYPE.NORMAL, prdIDList, out employeeIDList);
+        }
+
+        public long Cal_GetEmployeeIDListByShift(List<long> shiftIDList, SHIFT_TYPE shiftType, out string employeeIDList)
+        {
+            return ByShift("@ids", shiftType, shiftIDList, out employeeIDList);
         }
 
         /// <summary>
-        /// 排在这些班次上的人员，及排有这些班次的部门的人员
+        /// 本人或其部门排在 SHIFTID IN shiftIn 的班次上的人员
         /// </summary>
-        public long Cal_GetEmployeeIDListByShift(List<long> shiftIDList, SHIFT_TYPE shiftType, out string employeeIDList)
+        private long ByShift(string shiftIn, SHIFT_TYPE shiftType, List<long> ids, out string employeeIDList)
         {
-            IShiftDao shiftDao = new ShiftDao(conn);
-            IEmployeeDao empDao = new EmployeeDao(conn);
-            SortedSet<long> ids = new SortedSet<long>();
-            foreach (long shiftID in shiftIDList)
-            {
-                List<EmployeeInfo> listEmployee;
-                List<BranchInfo> listBrch;
-                shiftDao.Shift_GetUsedEmployeeByID(shiftType, shiftID, out listEmployee);
-                ids.UnionWith(listEmployee.Select(e => e.EmployeeID));
-                shiftDao.Shift_GetUsedBrchByID(shiftType, shiftID, out listBrch);
-                foreach (BranchInfo brch in listBrch)
-                {
-                    empDao.Employee_GetByBrchID(brch.BrchID, false, false, false, out listEmployee, null);
-                    ids.UnionWith(listEmployee.Select(e => e.EmployeeID));
-                }
-            }
-            employeeIDList = string.Join(",", ids);
-            return ids.Count;
+            List<long> list = Query<long>(string.Format("SELECT EMPLOYEEID FROM ARRANGE WHERE SHIFTTYPE = @shiftType AND SHIFTID IN {0} UNION SELECT E.EMPLOYEEID FROM EMPLOYEE E JOIN ARRANGEBRCH A ON A.BRCHID = E.BRCHID WHERE A.SHIFTTYPE = @shiftType AND A.SHIFTID IN {0}", shiftIn), new { shiftType, ids = AttDao.InList(ids) });
+            employeeIDList = string.Join(",", list);
+            return list.Count;
         }
 
         public long Cal_GetCalculateNeedInfo(long brchID, string employeeNameOrCode, DateTime beginDate, DateTime endDate, out CalculateNeedInfo calculateNeedInfo, int? onlineUserAdminID)
@@ -86,30 +68,11 @@ namespace Brilator.KMS.DAO.DBAccess
             arrDao.Adjust_GetByEmpIDList(ids, c.BeginDate, c.EndDate, out adjusts, out _);
             info.ArrangeShiftList = view;
             info.AdjustList = adjusts;
-            info.ShiftList = view.Where(a => a.ShiftID > 0).Select(a => a.ShiftID).Distinct().Select(id => Shift(view.First(a => a.ShiftID == id))).ToList();
+            IShiftDao shiftDao = new ShiftDao(conn);
+            info.ShiftList = view.Where(a => a.ShiftID > 0).GroupBy(a => a.ShiftID).Select(g => { ShiftInfoBase shift; shiftDao.Shift_GetByID(g.First().ShiftType, g.Key, out shift); return shift; }).ToList();
             info.PeriodList = info.ShiftList.OfType<ShiftInfo>().SelectMany(s => s.DayPrdList.Values.SelectMany(l => l)).GroupBy(p => p.PrdID).Select(g => g.First()).ToList();
             info.AttendList = attDao.Att_Get(ids, c.BeginDate, c.EndDate);
             return info;
-        }
-
-        private ShiftInfoBase Shift(ArrangeShift arr)
-        {
-            IShiftDao shiftDao = new ShiftDao(conn);
-            if (arr.ShiftType == SHIFT_TYPE.SIGNIN)
-            {
-                ShiftInfoSignin signin;
-                shiftDao.Shift_Get_Signin(arr.ShiftID, out signin);
-                return signin;
-            }
-            if (arr.ShiftType == SHIFT_TYPE.SUM)
-            {
-                ShiftInfoSum sum;
-                shiftDao.Shift_Get_Sum(arr.ShiftID, out sum);
-                return sum;
-            }
-            ShiftInfo normal;
-            shiftDao.Shift_Get_Normal(arr.ShiftID, arr.ShiftType, out normal);
-            return normal;
         }
     }
 }
