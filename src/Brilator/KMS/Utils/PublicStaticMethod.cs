@@ -1,6 +1,9 @@
 using System;
+using System.Diagnostics;
 using System.Globalization;
+using System.IO;
 using System.Threading;
+using System.Windows.Forms;
 using Microsoft.Win32;
 
 namespace Brilator.KMS.Utils
@@ -27,11 +30,19 @@ namespace Brilator.KMS.Utils
         }
 
         /// <summary>
-        /// 找到 exe 旁的升级程序并启动
+        /// 找到 exe 旁的升级程序并启动；没有时提示
         /// </summary>
         public static void GetPath_AndExecute()
         {
-            throw new NotImplementedException();
+            string path = Path.Combine(Path.GetDirectoryName(typeof(PublicStaticMethod).Assembly.Location), "AutoUpdate.exe");
+            if (File.Exists(path))
+            {
+                Process.Start(new ProcessStartInfo(path) { UseShellExecute = false });
+            }
+            else
+            {
+                MessageBox.Show(string.Format(ResPub.UpdateProgramNotFound, path), ResPub.Hint, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            }
         }
     }
 }
