@@ -17,24 +17,35 @@ namespace Att_RemoteServer.Tests
     {
         private static readonly string Dir = Path.GetDirectoryName(typeof(DB_Config).Assembly.Location);
 
-        /// <summary>Fills a shown dialog with MySQL settings, clicks OK, and returns the message shown, if any.</summary>
-        private static string ClickOK(DB_Config dialog, string password)
+        /// <summary>Runs a click and returns the text of the message box it shows (closed at once), or null.</summary>
+        private static string MessageOf(Action click)
         {
-            string[] values = { "MYSQL", "/run/mysqld/mysqld.sock", "3306", "att", password, "att" };
-            Control[] inputs = dialog.Controls.Cast<Control>().Where(c => c is TextBox || c is ComboBox).ToArray();
-            for (int i = 0; i < values.Length; i++) inputs[i].Text = values[i];
             string message = null;
             System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 200, Enabled = true };
             timer.Tick += (s, e) =>
             {
-                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => !(f is DB_Config));
+                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
                 if (box == null) return;
                 message = (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
                 box.Close();
             };
-            ((Button)dialog.AcceptButton).PerformClick();
+            click();
             timer.Dispose();
             return message;
+        }
+
+        private static readonly string[] Good = { "MYSQL", "/run/mysqld/mysqld.sock", "3306", "att", "att", "att" };
+
+        private static Control[] Inputs(Form dialog)
+        {
+            return dialog.Controls.Cast<Control>().Where(c => c is TextBox || c is ComboBox).ToArray();
+        }
+
+        /// <summary>Fills a shown dialog with MySQL settings (MariaDB's socket) and clicks OK.</summary>
+        private static string ClickOK(DB_Config dialog, string password)
+        {
+            for (int i = 0; i < Good.Length; i++) Inputs(dialog)[i].Text = i == 4 ? password : Good[i];
+            return MessageOf(((Button)dialog.AcceptButton).PerformClick);
         }
 
         [Fact]
@@ -48,11 +59,10 @@ namespace Att_RemoteServer.Tests
                 Assert.Null(ClickOK(dialog, "att"));
                 Assert.Equal(DialogResult.OK, dialog.DialogResult);
             }
-            Assert.Contains("Password=att", File.ReadAllText(Path.Combine(Dir, "ServerConfig.ini")));
-            Assert.Equal("/run/mysqld/mysqld.sock", ServerConfigOperate.GetDB_ServerName());
+            Assert.Equal(Good[1], ServerConfigOperate.GetDB_ServerName());
             using (DB_Config reopened = new DB_Config())
             {
-                Assert.Equal("MYSQL", reopened.Controls.OfType<ComboBox>().Single().Text);
+                Assert.Equal(Good, Inputs(reopened).Select(c => c.Text));
             }
         }
 
@@ -64,6 +74,21 @@ namespace Att_RemoteServer.Tests
             PublicStaticMethod.GetPath_AndExecute();
             for (int i = 0; i < 100 && !File.Exists(log); i++) Thread.Sleep(100);
             Assert.Contains("AutoUpdate started", File.ReadAllText(log));
+        }
+
+        [Fact]
+        public void CheckForUpdates_SaysWhenTheUpdaterIsMissing()
+        {
+            string exe = Path.Combine(Dir, "AutoUpdate.exe");
+            File.Move(exe, exe + ".away");
+            try
+            {
+                Assert.Contains(exe, MessageOf(PublicStaticMethod.GetPath_AndExecute));
+            }
+            finally
+            {
+                File.Move(exe + ".away", exe);
+            }
         }
     }
 }
