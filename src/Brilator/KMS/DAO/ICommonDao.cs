@@ -1,8 +1,6 @@
-using System;
 using System.Collections.Generic;
 using System.Data;
 using Brilator.KMS.Domain;
-using Brilator.KMS.Types;
 using Brilator.KMS.Types.Arrange;
 using Brilator.KMS.Types.Rules;
 using Brilator.KMS.Remoting;
@@ -15,9 +13,6 @@ namespace Brilator.KMS.DAO
 {
     public interface ICommonDao
     {
-        /// <summary>
-        /// 数据库文件及表结构不存在时创建
-        /// </summary>
         void InitializeDB();
         long GetDbType(out DB_TYPE dbType);
         long DataTable_GetBySql(string sql, out DataTable dt);

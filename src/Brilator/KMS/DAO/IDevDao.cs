@@ -1,8 +1,5 @@
-using System;
 using System.Collections.Generic;
-using System.Data;
 using Brilator.KMS.Domain;
-using Brilator.KMS.Types;
 using Brilator.KMS.Types.Arrange;
 using Brilator.KMS.Types.Rules;
 using Brilator.KMS.Remoting;

@@ -1,12 +1,8 @@
-using System;
 using System.Collections.Generic;
-using System.Data;
 using Brilator.KMS.Domain;
-using Brilator.KMS.Types;
 using Brilator.KMS.Types.Arrange;
 using Brilator.KMS.Types.Rules;
 using Brilator.KMS.Remoting;
-using Brilator.KMS.Common.ReportDefine;
 using Brilator.KMS.Common.Item;
 using Brilator.KMS.Common.Report;
 using Brilator.RCS.DBCommon;
@@ -21,37 +17,15 @@ namespace Brilator.KMS.DAO
         long Brch_ModifyBrchPID(long brchID, long newPID, short newOrder, long oldPID, long oldOrder);
         long Brch_GetAll(out List<BranchInfo> brchList);
         long Brch_GetUniqueBrchName(ref string brchName, long fatherBrchID);
-        //获得指定部门ID集的所有部门信息
         long Brch_GetBrchInfo(List<long> brchIDList, out List<BranchInfo> brchObjList);
         long EmployeeShortInfo_GetByBrch(long brchID, string empCode, out List<EmployeeShortInfo> employeeShortInfoList, int? onlineAdminID);
-        /// <summary>
-        /// 根据部门集ID得到部门信息
-        /// </summary>
-        /// <param name="branchIDList">部门集ID</param>
-        /// <returns>部门信息</returns>
         List<BranchInfo> GetBranchInfoList_ByBranchIDList(List<long> branchIDList);
-        //获得某部门下的所有子部门列表
         long Brch_GetChildBrchID(long brchID, ref List<long> brchIDList, bool withSubBrch, int? onlineUserAdminID);
         long Employee_Add(EmployeeInfo employee);
         long Employee_AddList(List<EmployeeInfo> listEmployee);
-        /// <summary>
-        /// 批量导入
-        /// </summary>
         long Employee_ImportList(List<EmployeeInfo> listEmployee, OperationProgress2Message funcProgress);
-        /// <summary>
-        /// 新增人员接口 对接MLS
-        /// </summary>
         long Employee_Add_ToShift(EmployeeInfo employee);
-        /// <summary>
-        /// 批量导入 对接MLS
-        /// </summary>
-        /// <param name="listEmployee">要导入的人员集合</param>
-        /// <param name="funcProgress">进度条</param>
         long Employee_ImportList_ToShift(List<EmployeeInfo> listEmployee, OperationProgress2Message funcProgress);
-        /// <summary>
-        /// 将未与MLS相关联的人员 关联到MLS
-        /// </summary>
-        /// <param name="employeeID">要关联的人员</param>
         long AddEmployeeToShift(long employeeID);
         long Employee_Modify(EmployeeInfo employee);
         long Employee_modify_brch_by_employeeIDs(long new_brchID, string listEmployeeIDs);
@@ -60,15 +34,7 @@ namespace Brilator.KMS.DAO
         long EmployeeShort_GetByListID(List<long> employeeIDList, out List<EmployeeShortInfo> employeeShortList);
         long Employee_GetByBrchID(long brchID, bool withSubBrch, bool containHdcp, bool containPhoto, out List<EmployeeInfo> listEmployee,int? onlineUserAdminID);
         long Employee_GetUniqueEmployeeCode(ref string employeeCode, long? employeeID);
-        /// <summary>
-        /// 根据人员ID集得到人员信息
-        /// </summary>
-        /// <param name="employeeIDList">人员id集</param>
-        /// <returns>人员信息</returns>
         List<EmployeeInfo> GetEmployeeInfoList_ByEmployeeIDList(List<long> employeeIDList);
-        /// <summary>
-        /// 用sql字符串检索数据时使用
-        /// </summary>
         long Employee_GetByStr(string condition, out List<EmployeeInfo> listEmployee, long brchID,int? onlineAdminID);
         long Employee_GetByStr(string condition, bool containHdcp, bool containPhoto, out List<EmployeeInfo> listEmployee, long brchID,int? onlineAdminID);
         long Employee_GetByEmployCode(string employCode, out List<EmployeeInfo> listEmployee, bool isRecycle_Brch);

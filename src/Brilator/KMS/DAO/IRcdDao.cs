@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.Data;
 using Brilator.KMS.Domain;
 using Brilator.KMS.Types;
-using Brilator.KMS.Types.Arrange;
 using Brilator.KMS.Types.Rules;
 using Brilator.KMS.Remoting;
 using Brilator.KMS.Common.ReportDefine;
@@ -17,13 +15,7 @@ namespace Brilator.KMS.DAO
     {
         long Rcd_Add(RcdInfo rcdObj, bool isManual, AdminInfo admInfo, out bool isNewRcd);
         long Rcd_AddList(ref List<RcdInfo> rcdList);
-        /// <summary>
-        /// 单条插入数据库
-        /// </summary>
         long Rcd_Add_EmpToShift(RcdInfo rcdObj, bool isManual, AdminInfo admInfo, out bool isNewRcd);
-        /// <summary>
-        /// 批量插入 与复试业务结合操作
-        /// </summary>
         long Rcd_AddList_EmpToShift(ref List<RcdInfo> listRcd);
         long Rcd_RemoveByID(long rcdID);
         long Rcd_RemoveByDate(DateTime beginDate, DateTime endDate, AdminInfo admInfo);
@@ -31,9 +23,6 @@ namespace Brilator.KMS.DAO
         long Rcd_ModifyImgStatus(List<long> rcdIDList, IMG_STATUS imgStatus);
         long Rcd_GetByID(long RcdID, bool withImg, out RcdInfo rcdObj);
         long Rcd_GetByCondition(RcdQueryCondition rcdCondition, out List<RcdInfo> listRcd, bool isAllEMp,int? onlineUserAdminID);
-        /// <summary>
-        /// 根据 人员ID集合和日期区间 查找打卡 （打卡按时间从小到大排序）
-        /// </summary>
         long Rcd_GetByEmpIdAndTime(CalculateCondition calculatedCondition, RCD_ISVALIDATE isValidate, out Dictionary<long, List<RcdRet>> dicListRcd);
         int CancelCardOP(long OPID, AdminInfo admInfo);
     }

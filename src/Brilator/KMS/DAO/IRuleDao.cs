@@ -1,11 +1,8 @@
-using System;
 using System.Collections.Generic;
-using System.Data;
 using Brilator.KMS.Domain;
 using Brilator.KMS.Types;
 using Brilator.KMS.Types.Arrange;
 using Brilator.KMS.Types.Rules;
-using Brilator.KMS.Remoting;
 using Brilator.KMS.Common.ReportDefine;
 using Brilator.KMS.Common.Item;
 using Brilator.KMS.Common.Report;
@@ -35,11 +32,6 @@ namespace Brilator.KMS.DAO
         long AttRule_UnNormalDay_Add(List<UnNormalDayInfo> ListUnNormalDay);
         long AttRule_UnNormalDay_Delete(List<UnNormalDayInfo> listUnNormalDay);
         long AttRule_UnNormalDay_Change(List<UnNormalDayInfo> listUnNormalDay);
-        /// <summary>
-        /// 恢复考勤类规则为默认格式
-        /// </summary>
-        /// <param name="ruleID">要恢复的考勤规则id</param>
-        /// <param name="defaultRuleID">默认考勤规则id</param>
         long AttRule_UnNormalDay_ReSet(long ruleID, long defaultRuleID);
         void GetLateLevelInfoByRuleID(long ruleID, ref AttRuleInfo attRule);
         long AttRule_LaterLevel_Add(List<LateLevelInfo> listLateLevelInfo);

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Data;
 using Brilator.KMS.Domain;
@@ -16,18 +15,10 @@ namespace Brilator.KMS.DAO
     public interface IversionDao
     {
         long Admin_hasVersionTable(out bool hasVersion);
-        /// <summary>
-        /// 执行sql脚本 支持多行执行
-        /// </summary>
-        /// <returns>是否执行成功</returns>
         long ExcuteSqlScript(string[] strSql);
         long GetDbVersion(out long dbVersion);
         long Update_LockStatus(int status);
         void Get_LockStatus();
-        /// <summary>
-        /// 调用存储过程创建数据库以及表
-        /// </summary>
-        /// <returns>是否执行成功</returns>
         long CreateDataBase(string dbName, string mdfPath);
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using Brilator.KMS.DAO.ExceptionTypes;
 using Brilator.KMS.MRS;
