@@ -1,3 +1,4 @@
+using System;
 using Brilator.KMS.DAO.DBAccess;
 
 namespace Brilator.KMS.DAO
@@ -9,95 +10,76 @@ namespace Brilator.KMS.DAO
     {
         public static ConnCreator connCreator;
 
-        public static IExecuteSql GetArrangeDao(out IArrangeDao dao)
+        private static IExecuteSql Create<T>(Func<IExecuteSql, T> newDao, out T dao)
         {
             IExecuteSql conn = connCreator.CreateConn();
-            dao = new ArrangeDao(conn);
+            dao = newDao(conn);
             return conn;
+        }
+
+        public static IExecuteSql GetArrangeDao(out IArrangeDao dao)
+        {
+            return Create(c => new ArrangeDao(c), out dao);
         }
 
         public static IExecuteSql GetAttDao(out IAttDao dao)
         {
-            IExecuteSql conn = connCreator.CreateConn();
-            dao = new AttDao(conn);
-            return conn;
+            return Create(c => new AttDao(c), out dao);
         }
 
         public static IExecuteSql GetCalculatedDao(out ICalculatedDao dao)
         {
-            IExecuteSql conn = connCreator.CreateConn();
-            dao = new CalculatedDao(conn);
-            return conn;
+            return Create(c => new CalculatedDao(c), out dao);
         }
 
         public static IExecuteSql GetCommonDao(out ICommonDao dao)
         {
-            IExecuteSql conn = connCreator.CreateConn();
-            dao = new CommonDao(conn);
-            return conn;
+            return Create(c => new CommonDao(c), out dao);
         }
 
         public static IExecuteSql GetDevDao(out IDevDao dao)
         {
-            IExecuteSql conn = connCreator.CreateConn();
-            dao = new DevDao(conn);
-            return conn;
+            return Create(c => new DevDao(c), out dao);
         }
 
         public static IExecuteSql GetEmployeeDao(out IEmployeeDao dao)
         {
-            IExecuteSql conn = connCreator.CreateConn();
-            dao = new EmployeeDao(conn);
-            return conn;
+            return Create(c => new EmployeeDao(c), out dao);
         }
 
         public static IExecuteSql GetRcdDao(out IRcdDao dao)
         {
-            IExecuteSql conn = connCreator.CreateConn();
-            dao = new RcdDao(conn);
-            return conn;
+            return Create(c => new RcdDao(c), out dao);
         }
 
         public static IExecuteSql GetShiftDao(out IShiftDao dao)
         {
-            IExecuteSql conn = connCreator.CreateConn();
-            dao = new ShiftDao(conn);
-            return conn;
+            return Create(c => new ShiftDao(c), out dao);
         }
 
         public static IExecuteSql GetSysLogDao(out ISysLogDao dao)
         {
-            IExecuteSql conn = connCreator.CreateConn();
-            dao = new SysLogDao(conn);
-            return conn;
+            return Create(c => new SysLogDao(c), out dao);
         }
 
         public static IExecuteSql GetRuleDao(out IRuleDao dao)
         {
-            IExecuteSql conn = connCreator.CreateConn();
-            dao = new RuleDao(conn);
-            return conn;
+            return Create(c => new RuleDao(c), out dao);
         }
 
         public static IExecuteSql GetVersionDao(out IversionDao dao)
         {
-            IExecuteSql conn = connCreator.CreateConn();
-            dao = new VersionDao(conn);
-            return conn;
+            return Create(c => new VersionDao(c), out dao);
         }
 
         public static IExecuteSql GetReportDao(out IReportDao dao)
         {
-            IExecuteSql conn = connCreator.CreateConn();
-            dao = new ReportDao(conn);
-            return conn;
+            return Create(c => new ReportDao(c), out dao);
         }
 
         public static IExecuteSql GetReportDefineDao(out IReportDefineDao dao)
         {
-            IExecuteSql conn = connCreator.CreateConn();
-            dao = new ReportDefineDao(conn);
-            return conn;
+            return Create(c => new ReportDefineDao(c), out dao);
         }
 
         public static void Release_DbConnection(IExecuteSql conn)
