@@ -15,7 +15,7 @@ namespace Brilator.KMS.Domain
         public long ShiftID { get; set; }
         public SHIFT_TYPE ShiftType { get; set; }
         /// <summary>
-        /// 0 工作日；否则为规则中的非正常日类型（UnNormalDayInfo.DayType），班次当天无时段为休息日
+        /// 0 工作日，1 休息日，其他为规则的 UnNormalDayInfo.DayType
         /// </summary>
         public short DayType { get; set; }
         public int DueMinutes { get; set; }
@@ -28,16 +28,10 @@ namespace Brilator.KMS.Domain
         public short EarlyLevel { get; set; }
         public int AbsentCount { get; set; }
         public int AbsentMinutes { get; set; }
-        /// <summary>
-        /// 缺上班或下班卡的时段数
-        /// </summary>
         public int MissCount { get; set; }
         public int LeaveMinutes { get; set; }
         public int TripMinutes { get; set; }
         public int OverTimeMinutes { get; set; }
-        /// <summary>
-        /// 所用打卡时间，如 "07:55,12:00"
-        /// </summary>
         public string Punches { get; set; }
         public bool IsManual { get; set; }
         public string Remark { get; set; }

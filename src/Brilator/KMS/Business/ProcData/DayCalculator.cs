@@ -14,7 +14,7 @@ namespace Brilator.KMS.Business.ProcData
     internal class DayCalculator
     {
         /// <summary>
-        /// 日类型：工作日，休息日（班次当天没有时段）；节假日等取规则的 UnNormalDayInfo.DayType
+        /// 日类型：工作日，休息日（班次当天没有时段）
         /// </summary>
         public const short DAY_WORK = 0, DAY_REST = 1;
 
@@ -30,9 +30,9 @@ namespace Brilator.KMS.Business.ProcData
             unNormalDays = rule.UnNormalDayList ?? new List<UnNormalDayInfo>();
         }
 
-        /// <param name="rcds">此人按时间排序的打卡</param>
-        /// <param name="adjusts">此人的调整</param>
-        /// <param name="used">已用的打卡；本日所用者加入其中</param>
+        /// <summary>
+        /// rcds、adjusts 为此人的打卡（按时间）与调整；本日所用的卡加入 used
+        /// </summary>
         public AttendInfo Calc(long employeeID, DateTime day, ShiftInfoBase shift, List<RcdRet> rcds, List<PeriodBase> adjusts, List<RcdRet> used)
         {
             List<PeriodNormal> periods = Periods(shift as ShiftInfo, day);
@@ -121,32 +121,30 @@ namespace Brilator.KMS.Business.ProcData
 
         private static int Worked(DateTime on, DateTime off, RcdRet onRcd, RcdRet offRcd)
         {
-            return onRcd == null || offRcd == null ? 0 : Minutes(Max(on, onRcd.RcdTime), Min(off, offRcd.RcdTime));
+            return onRcd == null || offRcd == null ? 0 : Overlap(on, off, onRcd.RcdTime, offRcd.RcdTime);
         }
 
         private static int Overlap(DateTime begin, DateTime end, IEnumerable<PeriodBase> adjusts)
         {
-            return adjusts.Sum(a => Minutes(Max(begin, a.BeginTime), Min(end, a.EndTime)));
+            return adjusts.Sum(a => Overlap(begin, end, a.BeginTime, a.EndTime));
+        }
+
+        /// <summary>
+        /// 两段时间重叠的分钟数
+        /// </summary>
+        private static int Overlap(DateTime begin1, DateTime end1, DateTime begin2, DateTime end2)
+        {
+            return (int)(Math.Max(0, Math.Min(end1.Ticks, end2.Ticks) - Math.Max(begin1.Ticks, begin2.Ticks)) / TimeSpan.TicksPerMinute);
+        }
+
+        private static int Minutes(DateTime from, DateTime to)
+        {
+            return Overlap(from, to, from, to);
         }
 
         private static short Level(List<LateLevelInfo> levels, int minutes)
         {
             return levels.Where(l => minutes > 0 && l.MinMinutes <= minutes && minutes <= l.MaxMinutes).Select(l => l.Level).FirstOrDefault();
-        }
-
-        private static int Minutes(DateTime from, DateTime to)
-        {
-            return Math.Max(0, (int)(to - from).TotalMinutes);
-        }
-
-        private static DateTime Max(DateTime a, DateTime b)
-        {
-            return a > b ? a : b;
-        }
-
-        private static DateTime Min(DateTime a, DateTime b)
-        {
-            return a < b ? a : b;
         }
     }
 }
