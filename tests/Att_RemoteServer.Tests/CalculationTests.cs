@@ -70,17 +70,12 @@ namespace Att_RemoteServer.Tests
                 LeaveEarlyLevelList = new List<LeaveEarlyLevelInfo> { new LeaveEarlyLevelInfo { Level = 1, MinMinutes = 1, MaxMinutes = 30 } },
                 UnNormalDayList = new List<UnNormalDayInfo> { new UnNormalDayInfo { DayType = 2, BeginDate = Mon.AddDays(4), EndDate = Mon.AddDays(4) } }
             });
-            Punch(0, 0, 475, 720, 778, 960);
-            Adjust(0, PeriodBase.OUT, 0, 960, 1020);
-            Punch(0, 1, 483, 720, 800, 1010);
-            Adjust(0, PeriodBase.OVERTIME, 1, 1080, 1200);
-            Punch(0, 2, 480, 720);
-            Punch(0, 3, 480, 780, 1020);
+            Punch(0, 0, 475, 720, 778, 960); Adjust(0, PeriodBase.OUT, 0, 960, 1020);
+            Punch(0, 1, 483, 720, 800, 1010); Adjust(0, PeriodBase.OVERTIME, 1, 1080, 1200);
+            Punch(0, 2, 480, 720); Punch(0, 3, 480, 780, 1020);
             Adjust(1, PeriodBase.VACATION, 0, 480, 1020);
-            Punch(1, 1, 480, 720, 780, 1020);
-            Adjust(1, PeriodBase.OVERTIME, 1, 1080, 1200);
-            Punch(1, 2, 525, 720, 780, 1020);
-            Punch(1, 4, 480, 720);
+            Punch(1, 1, 480, 720, 780, 1020); Adjust(1, PeriodBase.OVERTIME, 1, 1080, 1200);
+            Punch(1, 2, 525, 720, 780, 1020); Punch(1, 4, 480, 720);
             List<RcdInfo> list = rcds;
             s.Rcd_AddList(ref list);
             AddedAdjustReturningInfo added;
@@ -98,14 +93,13 @@ namespace Att_RemoteServer.Tests
 
             DataTable report;
             s.GetReportData(c, out report);
-            string[] cols = { "LATECOUNT", "LATEMINUTES", "EARLYCOUNT", "ABSENTMINUTES", "MISSCOUNT", "LEAVEMINUTES", "OVERTIMEMINUTES", "WORKMINUTES" };
-            Assert.Equal(days.Sum(a => a.LateCount + a.LateMinutes + a.EarlyCount + a.AbsentMinutes + a.MissCount + a.LeaveMinutes + a.OverTimeMinutes + a.WorkMinutes),
-                report.Rows.Cast<DataRow>().Sum(r => cols.Sum(col => Convert.ToInt32(r[col]))));
+            Assert.Equal(days.Sum(a => a.LateMinutes + a.EarlyCount + a.AbsentMinutes + a.MissCount + a.LeaveMinutes + a.OverTimeMinutes + a.WorkMinutes), report.Rows.Cast<DataRow>()
+                .Sum(r => new[] { "LATEMINUTES", "EARLYCOUNT", "ABSENTMINUTES", "MISSCOUNT", "LEAVEMINUTES", "OVERTIMEMINUTES", "WORKMINUTES" }.Sum(col => Convert.ToInt32(r[col]))));
             Assert.Equal(new[] { "4 4", "4 2" }, report.Rows.Cast<DataRow>().OrderBy(r => r["EMPLOYEEID"]).Select(r => r["DUEDAYS"] + " " + r["PRESENTDAYS"]));
 
             DataTable abnormal;
             s.GetAbnormal(c, out abnormal);
-            Assert.Equal(new[] { days[1], days[2], days[3], days[7], days[8] }.Select(a => a.AttID), abnormal.Rows.Cast<DataRow>().Select(r => (long)r["ATTID"]).OrderBy(id => id));
+            Assert.Equal(new[] { days[1], days[2], days[3], days[7], days[8] }.Select(a => a.AttID).OrderBy(id => id), abnormal.Rows.Cast<DataRow>().Select(r => (long)r["ATTID"]).OrderBy(id => id));
 
             Assert.Equal(1, s.Att_UpdateShiftResult(new List<ShiftResult> { new ShiftResult { AttID = days[8].AttID, Remark = "ok" } }));
             s.Att_GetByID(new CalculateCondition { EmployeeIDList = new List<long> { e[1] }, BeginDate = Mon.AddDays(3), EndDate = Mon.AddDays(3) }, out days);
