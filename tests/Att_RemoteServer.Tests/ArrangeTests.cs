@@ -1,0 +1,85 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Brilator.KMS.Domain;
+using Brilator.KMS.Types;
+using Brilator.KMS.Types.Arrange;
+using Xunit;
+
+namespace Att_RemoteServer.Tests
+{
+    [Collection("Server")]
+    public class ArrangeTests
+    {
+        private readonly ServerFixture fixture;
+        private static readonly DateTime D = new DateTime(2030, 1, 1);
+
+        public ArrangeTests(ServerFixture fixture)
+        {
+            this.fixture = fixture;
+        }
+
+        private static string Name(string p)
+        {
+            return p + Guid.NewGuid().ToString("N").Substring(0, 8);
+        }
+
+        private long Brch()
+        {
+            return fixture.Server.Brch_Add(new BranchInfo { BrchName = Name("br-") });
+        }
+
+        private long Emp(long brch, string code = null)
+        {
+            return fixture.Server.Employee_Add(new EmployeeInfo { EmployeeCode = code ?? Name("e-"), BrchID = brch });
+        }
+
+        private long Shift()
+        {
+            return fixture.Server.Shift_Add(new ShiftInfo { ShiftName = Name("sh-"), CycleDays = 1 });
+        }
+
+        private ArrangeInfo Arr(long emp, long shift, int from, int to)
+        {
+            return new ArrangeInfo { EmployeeID = emp, ShiftID = shift, BeginDate = D.AddDays(from), EndDate = D.AddDays(to) };
+        }
+
+        [Fact]
+        public void Arrange_SetCutSplitAndViewPerDay()
+        {
+            long brch = Brch(), a = Shift(), b = Shift(), e1 = Emp(brch), e2 = Emp(brch);
+            fixture.Server.Arr_Brch_Add(new ArrangeBrch { BrchID = brch, ShiftID = a });
+            Assert.True(fixture.Server.Arr_Add(Arr(e1, b, 0, 9)) > 0);
+            Assert.Equal(1, fixture.Server.Arr_Add(new List<ArrangeInfo> { Arr(e2, b, 0, 2) }));
+            Assert.Equal(1, fixture.Server.Arr_Delete_Period_Arrange(new List<long> { e1 }, D.AddDays(3), D.AddDays(5)));
+            Assert.Equal(2, fixture.Server.Arr_Divide_Period_Arrange(new List<long> { e2 }, D.AddDays(1), D.AddDays(1)));
+            List<ArrangeInfo> arrs;
+            Assert.Equal(2, fixture.Server.Arr_GetByID(e1, D, D.AddDays(9), out arrs));
+            Assert.Equal(3, fixture.Server.Arr_GetByIDList(new List<long> { e2 }, D, D.AddDays(9), out arrs));
+            List<ArrangeShift> view;
+            Assert.Equal(20, fixture.Server.Arr_GetByBrchIDList(brch, null, D, D.AddDays(9), false, out view, null));
+            Func<long, int, ArrangeShift> at = (e, d) => view.Single(v => v.EmployeeID == e && v.ArrDate == D.AddDays(d));
+            Assert.Equal(new[] { b, b, a, a, b }, new[] { 0, 2, 3, 5, 6 }.Select(d => at(e1, d).ShiftID));
+            Assert.Equal(new[] { false, true, false }, new[] { 2, 3, 6 }.Select(d => at(e1, d).IsBrchShift));
+            Assert.Equal(b, at(e2, 1).ShiftID);
+            Assert.Equal(a, at(e2, 3).ShiftID);
+            Assert.Equal(1, fixture.Server.Arr_Remove(arrs.Select(x => x.ArrID).Take(1).ToList()));
+        }
+
+        [Fact]
+        public void Arrange_ViewFilters()
+        {
+            string code = Name("c-");
+            long brch = Brch(), e1 = Emp(brch), e2 = Emp(brch, code);
+            List<ArrangeShift> view;
+            Assert.Equal(0, fixture.Server.Arr_GetByEmpIDlist(new List<long> { e1 }, D, D.AddDays(1), false, out view));
+            Assert.Equal(2, fixture.Server.Arr_GetByEmpIDlist(new List<long> { e1 }, D, D.AddDays(1), true, out view));
+            Assert.Equal(0, view[0].ShiftID);
+            fixture.Server.Arr_GetByBrchIDList(brch, null, D, D, true, out view, null);
+            Assert.Equal(2, view.Count);
+            fixture.Server.Arr_GetByBrchIDList(brch, code, D, D, true, out view, null);
+            Assert.Equal(e2, view.Single().EmployeeID);
+            Assert.Equal(0, fixture.Server.Arr_GetByBrchIDList(brch, null, D, D, true, out view, -1));
+        }
+    }
+}
