@@ -96,7 +96,7 @@ namespace Brilator.KMS.DAO.DBAccess
         /// </summary>
         private List<long> BrchIDs(long brchID, bool withSubBrch, int? adminID)
         {
-            List<BranchInfo> all = Query<BranchInfo>("SELECT BRCHID, BRCHPID FROM BRANCH");
+            List<BranchInfo> all = Query<BranchInfo>("SELECT BRCHID, BRCHPID FROM BRANCH" + BrchOrder);
             List<long> ids = new List<long> { brchID };
             for (int i = 0; withSubBrch && i < ids.Count; i++)
                 ids.AddRange(all.Where(b => b.BrchPID == ids[i]).Select(b => b.BrchID));
