@@ -16,7 +16,7 @@ namespace Brilator.KMS.DAO.DBAccess
 {
     public class RcdDao : DaoBase, IRcdDao
     {
-        private const string RcdSelect = "SELECT r.RCDID, r.EMPLOYEEID, e.EMPLOYEECODE, r.DEVID, r.RCDTIME, r.ISMANUAL, r.ADMINID, r.OPID, r.IMGSTATUS, r.ISVALIDATE";
+        private const string RcdSelect = "SELECT r.RCDID, COALESCE(r.EMPLOYEEID, e.EMPLOYEEID) EMPLOYEEID, e.EMPLOYEECODE, r.DEVID, r.RCDTIME, r.ISMANUAL, r.ADMINID, r.OPID, r.IMGSTATUS, r.ISVALIDATE";
 
         /// <summary>
         /// 部门及其全部下级部门
