@@ -555,6 +555,7 @@ namespace Att_RemoteServer
 
         public long BackupDB(string BackupFileName, OperationProgress2Message HandleProgress)
         {
+            FbConnection.ClearAllPools();
             BackupDB(MainForm.dbFile, BackupFileName);
             return 0;
         }

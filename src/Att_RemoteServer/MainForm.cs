@@ -140,6 +140,7 @@ namespace Att_RemoteServer
         private void MainForm_FormClosing(object sender, FormClosingEventArgs e)
         {
             ChannelServices.UnregisterChannel(channel);
+            notifyIcon1.Visible = false;
         }
 
         #region 关闭程序

@@ -74,6 +74,16 @@ namespace Att_RemoteServer.Tests
             Assert.Equal(open, PortOpen());
         }
 
+        /// <summary>
+        /// A fresh server process on the same folder and database.
+        /// </summary>
+        public void Restart()
+        {
+            Dispose();
+            Process = Start(Dir);
+            WaitForPort(true);
+        }
+
         public void Dispose()
         {
             if (!Process.HasExited) Process.Kill();

@@ -97,6 +97,9 @@ namespace Att_RemoteServer.Tests
         [Fact]
         public void BackupAndRestore_BringBackTheBackedUpData()
         {
+            // Firebird 3.0.11 embedded under Mono can spin in its monitoring code when a backup runs
+            // in a server process that has served many calls: back up from a fresh process.
+            fixture.Restart();
             string tag = Guid.NewGuid().ToString("N");
             string backup = Path.Combine(fixture.Dir, tag + ".fbk");
             AddLog(tag + "before");
