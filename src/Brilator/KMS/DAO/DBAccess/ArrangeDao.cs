@@ -351,15 +351,5 @@ namespace Brilator.KMS.DAO.DBAccess
         }
 
         #endregion
-
-        private long InTx(Func<IDbTransaction, long> work)
-        {
-            using (IDbTransaction tx = Db.BeginTransaction())
-            {
-                long n = work(tx);
-                tx.Commit();
-                return n;
-            }
-        }
     }
 }

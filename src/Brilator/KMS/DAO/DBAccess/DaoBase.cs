@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
@@ -40,6 +41,19 @@ namespace Brilator.KMS.DAO.DBAccess
         protected T Scalar<T>(string sql, object param = null)
         {
             return Db.ExecuteScalar<T>(sql, param);
+        }
+
+        /// <summary>
+        /// 在一个事务中执行，成功则提交
+        /// </summary>
+        protected long InTx(Func<IDbTransaction, long> work)
+        {
+            using (IDbTransaction tx = Db.BeginTransaction())
+            {
+                long ret = work(tx);
+                tx.Commit();
+                return ret;
+            }
         }
 
         /// <summary>

@@ -25,16 +25,6 @@ namespace Brilator.KMS.DAO.DBAccess
         }
 
         #region 私有
-        private long InTx(Func<IDbTransaction, long> work)
-        {
-            using (IDbTransaction tx = Db.BeginTransaction())
-            {
-                long ret = work(tx);
-                tx.Commit();
-                return ret;
-            }
-        }
-
         private static object ShiftRow(ShiftInfoBase s)
         {
             ShiftInfo n = s as ShiftInfo;
