@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using Brilator.KMS.Domain;
 using Brilator.KMS.Types;
+using Brilator.KMS.Types.Arrange;
 using Xunit;
 
 namespace Att_RemoteServer.Tests
@@ -103,6 +105,32 @@ namespace Att_RemoteServer.Tests
             Assert.Equal(1, fixture.Server.Prd_Modify_ToShift(prd));
             fixture.Server.Shift_GetByName(prd.PrdName, out ShiftInfoBase renamed);
             Assert.Equal(got.ShiftID, renamed.ShiftID);
+        }
+
+        [Fact]
+        public void Shift_ArrangedToBrchAndEmployee_IsInUseUntilArrangementsRemoved()
+        {
+            SHIFT_TYPE t = SHIFT_TYPE.SIGNIN;
+            long shift = fixture.Server.Shift_Add(new ShiftInfoSignin { ShiftName = Name(), ShiftType = t });
+            long brch = fixture.Server.Brch_Add(new BranchInfo { BrchName = Name() });
+            long emp = fixture.Server.Employee_Add(new EmployeeInfo { EmployeeCode = Name(), BrchID = brch });
+            fixture.Server.Arr_Brch_Add(new ArrangeBrch { BrchID = brch, ShiftID = shift, ShiftType = t });
+            fixture.Server.Arr_Add(new ArrangeInfo { EmployeeID = emp, ShiftID = shift, ShiftType = t, BeginDate = DateTime.Today, EndDate = DateTime.Today });
+            List<BranchInfo> brchs;
+            List<EmployeeInfo> emps;
+            List<long> ids;
+            bool isUse;
+            fixture.Server.Shift_GetUsedBrchByID(t, shift, out brchs);
+            Assert.Equal(brch, Assert.Single(brchs).BrchID);
+            fixture.Server.Shift_GetUsedEmployeeByID(t, shift, out emps);
+            Assert.Equal(emp, Assert.Single(emps).EmployeeID);
+            fixture.Server.Shift_GetEmployeeByBrchAndShift(brch, shift, t, out ids);
+            Assert.Equal(emp, Assert.Single(ids));
+            fixture.Server.Shift_IsUse(t, shift, out isUse);
+            Assert.True(isUse);
+            Assert.Equal(2, fixture.Server.Shift_RemoveArrangeByID(t, shift));
+            fixture.Server.Shift_IsUse(t, shift, out isUse);
+            Assert.False(isUse);
         }
     }
 }
