@@ -184,7 +184,7 @@ namespace Brilator.KMS.DAO.DBAccess
 
         public long Arr_GetByEmpIDlist(List<long> empList, DateTime beginDate, DateTime endDate, bool isAllEmp, out List<ArrangeShift> ListArrShift)
         {
-            ListArrShift = View(Query<EmployeeInfo>(EmpSql + "EMPLOYEEID IN @empList", new { empList }), beginDate, endDate, isAllEmp);
+            ListArrShift = View(Query<EmployeeInfo>(EmpSql + "EMPLOYEEID IN @empList ORDER BY EMPLOYEEID", new { empList }), beginDate, endDate, isAllEmp);
             return ListArrShift.Count;
         }
 
@@ -202,7 +202,7 @@ namespace Brilator.KMS.DAO.DBAccess
             string sql = EmpSql + "BRCHID = @brchID";
             if (!string.IsNullOrEmpty(empCode)) sql += " AND EMPLOYEECODE = @empCode";
             if (onlineUserAdminID != null) sql += " AND BRCHID IN (SELECT BRCHID FROM ADMINBRANCH WHERE ADMINID = @onlineUserAdminID)";
-            return Query<EmployeeInfo>(sql, new { brchID, empCode, onlineUserAdminID });
+            return Query<EmployeeInfo>(sql + " ORDER BY EMPLOYEEID", new { brchID, empCode, onlineUserAdminID });
         }
 
         /// <summary>
