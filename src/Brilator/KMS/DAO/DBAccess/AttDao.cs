@@ -84,12 +84,11 @@ namespace Brilator.KMS.DAO.DBAccess
         /// </summary>
         internal void Att_Replace(long employeeID, DateTime beginDate, DateTime endDate, List<AttendInfo> attList)
         {
-            using (IDbTransaction tx = Db.BeginTransaction())
+            InTx(() =>
             {
-                Db.Execute("DELETE FROM ATTEND WHERE EMPLOYEEID = @employeeID AND ATTDATE BETWEEN @b AND @e", new { employeeID, b = beginDate.Date, e = endDate.Date }, tx);
-                Db.Execute(string.Format("INSERT INTO ATTEND ({0}) VALUES (@{1})", string.Join(", ", columns), string.Join(", @", columns)), attList, tx);
-                tx.Commit();
-            }
+                Execute("DELETE FROM ATTEND WHERE EMPLOYEEID = @employeeID AND ATTDATE BETWEEN @b AND @e", new { employeeID, b = beginDate.Date, e = endDate.Date });
+                Execute(string.Format("INSERT INTO ATTEND ({0}) VALUES (@{1})", string.Join(", ", columns), string.Join(", @", columns)), attList);
+            });
         }
 
         #endregion

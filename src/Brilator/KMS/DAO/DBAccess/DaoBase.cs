@@ -13,6 +13,11 @@ namespace Brilator.KMS.DAO.DBAccess
     {
         protected readonly IExecuteSql conn;
 
+        /// <summary>
+        /// InTx 中的当前事务：Firebird 在事务中要求命令带上它
+        /// </summary>
+        protected IDbTransaction tx;
+
         protected DaoBase(IExecuteSql conn)
         {
             this.conn = conn;
@@ -25,35 +30,54 @@ namespace Brilator.KMS.DAO.DBAccess
 
         protected List<T> Query<T>(string sql, object param = null)
         {
-            return Db.Query<T>(sql, param).ToList();
+            return Db.Query<T>(sql, param, tx).ToList();
         }
 
         protected T QueryFirst<T>(string sql, object param = null)
         {
-            return Db.Query<T>(sql, param).FirstOrDefault();
+            return Db.Query<T>(sql, param, tx).FirstOrDefault();
         }
 
         protected long Execute(string sql, object param = null)
         {
-            return Db.Execute(sql, param);
+            return Db.Execute(sql, param, tx);
         }
 
         protected T Scalar<T>(string sql, object param = null)
         {
-            return Db.ExecuteScalar<T>(sql, param);
+            return Db.ExecuteScalar<T>(sql, param, tx);
         }
 
         /// <summary>
-        /// 在一个事务中执行，成功则提交
+        /// 在一个事务中执行，成功则提交（已在事务中则直接执行）
         /// </summary>
+        protected T InTx<T>(Func<T> work)
+        {
+            if (tx != null)
+                return work();
+            using (tx = Db.BeginTransaction())
+            {
+                try
+                {
+                    T ret = work();
+                    tx.Commit();
+                    return ret;
+                }
+                finally
+                {
+                    tx = null;
+                }
+            }
+        }
+
         protected long InTx(Func<IDbTransaction, long> work)
         {
-            using (IDbTransaction tx = Db.BeginTransaction())
-            {
-                long ret = work(tx);
-                tx.Commit();
-                return ret;
-            }
+            return InTx(() => work(tx));
+        }
+
+        protected void InTx(Action work)
+        {
+            InTx(() => { work(); return 0; });
         }
 
         /// <summary>
@@ -61,7 +85,7 @@ namespace Brilator.KMS.DAO.DBAccess
         /// </summary>
         protected long Insert(string sql, object param = null)
         {
-            return Db.ExecuteScalar<long>(sql, param);
+            return Db.ExecuteScalar<long>(sql, param, tx);
         }
     }
 }

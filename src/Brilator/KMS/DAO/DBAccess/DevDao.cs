@@ -27,14 +27,13 @@ namespace Brilator.KMS.DAO.DBAccess
         /// </summary>
         public long Dev_Add(DevInfo DevObj, int? onlineUserAdminID)
         {
-            using (IDbTransaction tx = Db.BeginTransaction())
+            return InTx(() =>
             {
-                long id = Db.ExecuteScalar<long>("INSERT INTO DEVICE (DEVNAME, DEVIP, DEVPORT, DEVSN) VALUES (@DevName, @DevIP, @DevPort, @DevSN) RETURNING DEVID", DevObj, tx);
+                long id = Insert("INSERT INTO DEVICE (DEVNAME, DEVIP, DEVPORT, DEVSN) VALUES (@DevName, @DevIP, @DevPort, @DevSN) RETURNING DEVID", DevObj);
                 if (onlineUserAdminID.HasValue)
-                    Db.Execute("INSERT INTO ADMINDEVICE (ADMINID, DEVID) VALUES (@onlineUserAdminID, @id)", new { onlineUserAdminID, id }, tx);
-                tx.Commit();
+                    Execute("INSERT INTO ADMINDEVICE (ADMINID, DEVID) VALUES (@onlineUserAdminID, @id)", new { onlineUserAdminID, id });
                 return id;
-            }
+            });
         }
 
         public long Dev_RemoveByID(long DevID)

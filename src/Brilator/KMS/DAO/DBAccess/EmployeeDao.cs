@@ -25,50 +25,12 @@ namespace Brilator.KMS.DAO.DBAccess
         private const string BrchSelect = "SELECT * FROM BRANCH ";
         private const string BrchOrder = " ORDER BY BRCHPID, BRCHORDER";
         private const string ShortSelect = "SELECT EMPLOYEEID, EMPLOYEECODE, EMPLOYEENAME, BRCHID FROM EMPLOYEE WHERE ";
-        private IDbTransaction tx;
 
         public EmployeeDao(IExecuteSql conn) : base(conn)
         {
         }
 
         #region 共用
-        // 同名的 DaoBase 方法，带上当前事务（Firebird 在事务中要求命令带事务）
-        private new List<T> Query<T>(string sql, object param = null)
-        {
-            return Db.Query<T>(sql, param, tx).ToList();
-        }
-
-        private new long Execute(string sql, object param = null)
-        {
-            return Db.Execute(sql, param, tx);
-        }
-
-        private new T Scalar<T>(string sql, object param = null)
-        {
-            return Db.ExecuteScalar<T>(sql, param, tx);
-        }
-
-        private new long Insert(string sql, object param = null)
-        {
-            return Scalar<long>(sql, param);
-        }
-
-        /// <summary>
-        /// 在一个事务中执行（已在事务中则直接执行）
-        /// </summary>
-        private T InTx<T>(Func<T> work)
-        {
-            if (tx != null)
-                return work();
-            using (tx = Db.BeginTransaction())
-            {
-                T ret = work();
-                tx.Commit();
-                tx = null;
-                return ret;
-            }
-        }
-
         /// <summary>
         /// 逗号分隔的 ID 串
         /// </summary>

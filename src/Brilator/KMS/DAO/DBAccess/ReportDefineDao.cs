@@ -16,36 +16,12 @@ namespace Brilator.KMS.DAO.DBAccess
         /// 项目的类，下标即 RPTITEM.ITEMTYPE；0 原子项目为表的列，其余为自定义项目
         /// </summary>
         private static readonly Type[] ItemKinds = { typeof(DBAtomItem), typeof(DBConstantItem), typeof(DBFunctionItem), typeof(DBExpressCalcutedItem), typeof(DBCastItem), typeof(DBCaseItem) };
-        private IDbTransaction tx;
 
         public ReportDefineDao(IExecuteSql conn) : base(conn)
         {
         }
 
         #region 共用
-        private void Run(string sql, object param)
-        {
-            Db.Execute(sql, param, tx);
-        }
-
-        /// <summary>
-        /// 在一个事务中执行（已在事务中时直接执行）
-        /// </summary>
-        private void InTx(Action action)
-        {
-            if (tx != null)
-            {
-                action();
-                return;
-            }
-            using (tx = Db.BeginTransaction())
-            {
-                action();
-                tx.Commit();
-            }
-            tx = null;
-        }
-
         private long List<T>(out List<T> list, string table)
         {
             list = Query<T>("SELECT * FROM " + table);
@@ -90,7 +66,7 @@ namespace Brilator.KMS.DAO.DBAccess
 
         private void DeleteByReport(string table, string reportID)
         {
-            Run("DELETE FROM " + table + " WHERE REPORTID = @reportID", new { reportID });
+            Execute("DELETE FROM " + table + " WHERE REPORTID = @reportID", new { reportID });
         }
 
         public void DeleteConditionByReportID(string reportID)
@@ -105,12 +81,12 @@ namespace Brilator.KMS.DAO.DBAccess
 
         public void SaveCondition(List<ReportInfoWhere> listReportWhere)
         {
-            Run("INSERT INTO RPTWHERE (REPORTID, WHERESTR) VALUES (@ReportID, @WhereStr)", listReportWhere);
+            Execute("INSERT INTO RPTWHERE (REPORTID, WHERESTR) VALUES (@ReportID, @WhereStr)", listReportWhere);
         }
 
         public void SaveTableJoin(List<ReportTableJoin> listReportTableJoin)
         {
-            Run("INSERT INTO RPTTABLEJOIN (REPORTID, JOINTYPE, TABLE1, COLUMN1, TABLE2, COLUMN2) VALUES (@ReportID, @JoinType, @Table1, @Column1, @Table2, @Column2)", listReportTableJoin);
+            Execute("INSERT INTO RPTTABLEJOIN (REPORTID, JOINTYPE, TABLE1, COLUMN1, TABLE2, COLUMN2) VALUES (@ReportID, @JoinType, @Table1, @Column1, @Table2, @Column2)", listReportTableJoin);
         }
 
         /// <summary>
@@ -124,8 +100,8 @@ namespace Brilator.KMS.DAO.DBAccess
             InTx(() =>
             {
                 DeleteReport(reportID);
-                Run("INSERT INTO RPTREPORT (REPORTID, REPORTNAME, TABLENAMES) VALUES (@ReportID, @ReportName, @TableNames)", reportInfo);
-                Run("INSERT INTO RPTREPORTITEM (REPORTID, ITEMID) VALUES (@ReportID, @ItemID)", reportInfo.Items.Select(i => new { ReportID = reportID, i.ItemID }));
+                Execute("INSERT INTO RPTREPORT (REPORTID, REPORTNAME, TABLENAMES) VALUES (@ReportID, @ReportName, @TableNames)", reportInfo);
+                Execute("INSERT INTO RPTREPORTITEM (REPORTID, ITEMID) VALUES (@ReportID, @ItemID)", reportInfo.Items.Select(i => new { ReportID = reportID, i.ItemID }));
                 SaveCondition(reportInfo.Conditions);
                 SaveTableJoin(reportInfo.TableJoins);
             });
@@ -251,11 +227,11 @@ namespace Brilator.KMS.DAO.DBAccess
             object id = new { dbItem.ItemID };
             InTx(() =>
             {
-                Run("DELETE FROM RPTITEM WHERE ITEMID = @ItemID AND ITEMTYPE > 0", id);
-                Run("DELETE FROM RPTCASEWHEN WHERE ITEMID = @ItemID", id);
+                Execute("DELETE FROM RPTITEM WHERE ITEMID = @ItemID AND ITEMTYPE > 0", id);
+                Execute("DELETE FROM RPTCASEWHEN WHERE ITEMID = @ItemID", id);
                 if (!isModify)
                 {
-                    Run("DELETE FROM RPTREPORTITEM WHERE ITEMID = @ItemID", id);
+                    Execute("DELETE FROM RPTREPORTITEM WHERE ITEMID = @ItemID", id);
                 }
             });
         }
@@ -269,11 +245,11 @@ namespace Brilator.KMS.DAO.DBAccess
             InTx(() =>
             {
                 RemoveDbItem(dbItem, true);
-                Run("INSERT INTO RPTITEM (ITEMID, ITEMTYPE, ITEMNAME, ITEMEXPRESS, TABLENAMES, DATATYPE) VALUES (@ItemID, @kind, @ItemName, @ItemExpress, @TableNames, @DataType)",
+                Execute("INSERT INTO RPTITEM (ITEMID, ITEMTYPE, ITEMNAME, ITEMEXPRESS, TABLENAMES, DATATYPE) VALUES (@ItemID, @kind, @ItemName, @ItemExpress, @TableNames, @DataType)",
                     new { dbItem.ItemID, kind = Array.IndexOf(ItemKinds, dbItem.GetType()), dbItem.ItemName, dbItem.ItemExpress, dbItem.TableNames, dbItem.DataType });
                 if (caseItem != null)
                 {
-                    Run("INSERT INTO RPTCASEWHEN (ITEMID, WHENSTR, THENSTR) VALUES (@ItemID, @Key, @Value)", caseItem.WhenThen.Select(p => new { caseItem.ItemID, p.Key, p.Value }));
+                    Execute("INSERT INTO RPTCASEWHEN (ITEMID, WHENSTR, THENSTR) VALUES (@ItemID, @Key, @Value)", caseItem.WhenThen.Select(p => new { caseItem.ItemID, p.Key, p.Value }));
                 }
             });
         }
