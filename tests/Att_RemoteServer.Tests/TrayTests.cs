@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -16,6 +17,74 @@ namespace Att_RemoteServer.Tests
     public class TrayTests
     {
         private static readonly string Dir = Path.GetDirectoryName(typeof(DB_Config).Assembly.Location);
+        private readonly ServerFixture fixture;
+
+        public TrayTests(ServerFixture fixture)
+        {
+            this.fixture = fixture;
+        }
+
+        /// <summary>
+        /// The tray program in a process of its own (this assembly run as an exe): starts it through
+        /// its Main and, once it serves on 9010, clicks Close in its tray menu.
+        /// </summary>
+        private static void Main()
+        {
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100, Enabled = true };
+            timer.Tick += (s, e) =>
+            {
+                Form form = Application.OpenForms.Cast<Form>().FirstOrDefault();
+                if (form == null || !ServerFixture.PortOpen()) return;
+                timer.Stop();
+                MenuItem(form, "ToolStripMenuItemClose").PerformClick();
+            };
+            typeof(DB_Config).Assembly.EntryPoint.Invoke(null, null);
+        }
+
+        private static ToolStripItem MenuItem(Form form, string name)
+        {
+            return (ToolStripItem)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+        }
+
+        [Fact]
+        public void Settings_OpensOneDialog_WhileOneIsOpen()
+        {
+            using (MainForm main = new MainForm())
+            {
+                ToolStripItem settings = MenuItem(main, "ToolStripMenuItemSet");
+                int most = 0;
+                bool again = false;
+                System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 200, Enabled = true };
+                timer.Tick += (s, e) =>
+                {
+                    DB_Config[] open = Application.OpenForms.OfType<DB_Config>().ToArray();
+                    most = Math.Max(most, open.Length);
+                    if (again) foreach (DB_Config dialog in open) dialog.Close();
+                    else open[0].BeginInvoke((Action)settings.PerformClick);
+                    again = true;
+                };
+                settings.PerformClick();
+                timer.Dispose();
+                Assert.Equal(1, most);
+            }
+        }
+
+        [Fact]
+        public void Close_EndsTheProcess_AndFreesThePort()
+        {
+            fixture.Dispose();
+            try
+            {
+                Process tray = Process.Start(new ProcessStartInfo("mono", "\"" + typeof(TrayTests).Assembly.Location + "\"") { UseShellExecute = false });
+                Assert.True(tray.WaitForExit(60000));
+                Assert.Equal(255, tray.ExitCode);
+                Assert.False(ServerFixture.PortOpen());
+            }
+            finally
+            {
+                fixture.Restart();
+            }
+        }
 
         /// <summary>Runs a click and returns the text of the message box it shows (closed at once), or null.</summary>
         private static string MessageOf(Action click)
