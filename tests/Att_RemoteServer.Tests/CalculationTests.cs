@@ -122,6 +122,13 @@ namespace Att_RemoteServer.Tests
         }
 
         [Fact]
+        public void ProcBrch_DepartmentWithoutEmployees_ReturnsZero()
+        {
+            Dictionary<long, List<RcdRet>> used;
+            Assert.Equal(0, s.ProcBrch(s.Brch_Add(new BranchInfo { BrchName = Uid() }), false, null, Mon, Mon, out used, null, null, Uid()));
+        }
+
+        [Fact]
         public void ProcBrch_ProgressSeenBySecondCall_CancelStops()
         {
             long brch = Setup(40);

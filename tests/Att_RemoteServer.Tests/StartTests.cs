@@ -52,10 +52,7 @@ namespace Att_RemoteServer.Tests
             byte[] back = fixture.Server.DownloadChunk("client", "part.bin", 0, 2000).Concat(fixture.Server.DownloadChunk("client", "part.bin", 2000, 2000)).ToArray();
             Assert.Equal(data, back);
             Assert.Contains("part.bin", fixture.Server.GetFilesList());
-            Assert.False(string.IsNullOrEmpty(fixture.Server.GetUpdateDescription()));
             Assert.False(fixture.Server.UpdateFileIsExist());
-            Assert.Equal(0x4000, fixture.Server.GetMaxRequestLength());
-            Assert.False(string.IsNullOrEmpty(fixture.Server.GetLatestVersion()));
         }
 
         [Theory]

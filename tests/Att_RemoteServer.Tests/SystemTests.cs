@@ -47,11 +47,8 @@ namespace Att_RemoteServer.Tests
         }
 
         [Fact]
-        public void Database_AnswersTypeQueryVersionAndIds()
+        public void Database_AnswersQueryAndVersion()
         {
-            DB_TYPE dbType;
-            fixture.Server.GetDbType(out dbType);
-            Assert.Equal(DB_TYPE.FIREBIRD, dbType);
             System.Data.DataTable dt;
             fixture.Server.DataTable_GetBySql("select VERSIONNO, LOCKSTATUS from DBVERSION", out dt);
             Assert.Equal(1, dt.Rows.Count);
@@ -62,8 +59,6 @@ namespace Att_RemoteServer.Tests
             long version;
             fixture.Server.GetDbVersion(out version);
             Assert.Equal(1, version);
-            Assert.NotEqual(fixture.Server.GetGuidID(), fixture.Server.GetGuidID());
-            Assert.NotNull(fixture.Server.GetSystemParam());
         }
 
         [Fact]

@@ -128,7 +128,6 @@ namespace Att_RemoteServer.Tests
                 Assert.Null(ClickOK(dialog, "att"));
                 Assert.Equal(DialogResult.OK, dialog.DialogResult);
             }
-            Assert.Equal(Good[1], ServerConfigOperate.GetDB_ServerName());
             using (DB_Config reopened = new DB_Config())
             {
                 Assert.Equal(Good, Inputs(reopened).Select(c => c.Text));

@@ -3,11 +3,6 @@ using System.Collections.Generic;
 using Brilator.KMS.Domain;
 using Brilator.KMS.Types;
 using Brilator.KMS.Types.Arrange;
-using Brilator.KMS.Remoting;
-using Brilator.KMS.Common.ReportDefine;
-using Brilator.KMS.Common.Item;
-using Brilator.KMS.Common.Report;
-using Brilator.RCS.DBCommon;
 
 namespace Brilator.KMS.DAO
 {

@@ -2,12 +2,6 @@ using System;
 using System.Collections.Generic;
 using Brilator.KMS.Domain;
 using Brilator.KMS.Types;
-using Brilator.KMS.Types.Rules;
-using Brilator.KMS.Remoting;
-using Brilator.KMS.Common.ReportDefine;
-using Brilator.KMS.Common.Item;
-using Brilator.KMS.Common.Report;
-using Brilator.RCS.DBCommon;
 
 namespace Brilator.KMS.DAO
 {

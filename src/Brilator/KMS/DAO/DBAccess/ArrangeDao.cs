@@ -64,7 +64,7 @@ namespace Brilator.KMS.DAO.DBAccess
 
         public long Arr_Brch_GetByEmpList(List<long> empList, out List<ShiftInfoBase> shiftInfoBase)
         {
-            shiftInfoBase = Query<ShiftInfoBase>(BrchShiftSql + "A.BRCHID IN (SELECT BRCHID FROM EMPLOYEE WHERE EMPLOYEEID IN @empList)", new { empList });
+            shiftInfoBase = Query<ShiftInfoBase>(BrchShiftSql + "A.BRCHID IN (SELECT BRCHID FROM EMPLOYEE WHERE EMPLOYEEID IN @empList)", new { empList = In(empList) });
             return shiftInfoBase.Count;
         }
 
@@ -90,7 +90,7 @@ namespace Brilator.KMS.DAO.DBAccess
 
         public long Arr_Remove(List<long> idList)
         {
-            return Execute("DELETE FROM ARRANGE WHERE ARRID IN @idList", new { idList });
+            return Execute("DELETE FROM ARRANGE WHERE ARRID IN @idList", new { idList = In(idList) });
         }
 
         public long Arr_GetByID(long employeeID, DateTime beginDate, DateTime endDate, out List<ArrangeInfo> listArr)
@@ -103,7 +103,7 @@ namespace Brilator.KMS.DAO.DBAccess
         /// </summary>
         public long Arr_GetByIDList(List<long> empList, DateTime beginDate, DateTime endDate, out List<ArrangeInfo> listArr)
         {
-            listArr = Query<ArrangeInfo>("SELECT * FROM ARRANGE WHERE EMPLOYEEID IN @empList AND BEGINDATE <= @endDate AND ENDDATE >= @beginDate ORDER BY ARRID DESC", new { empList, beginDate = beginDate.Date, endDate = endDate.Date });
+            listArr = Query<ArrangeInfo>("SELECT * FROM ARRANGE WHERE EMPLOYEEID IN @empList AND BEGINDATE <= @endDate AND ENDDATE >= @beginDate ORDER BY ARRID DESC", new { empList = In(empList), beginDate = beginDate.Date, endDate = endDate.Date });
             return listArr.Count;
         }
 
@@ -112,12 +112,12 @@ namespace Brilator.KMS.DAO.DBAccess
         /// </summary>
         public long Arr_Employee_RemoveByID(string strIDList)
         {
-            return Execute("DELETE FROM ARRANGE WHERE EMPLOYEEID IN @ids", new { ids = strIDList.Split(',').Select(long.Parse) });
+            return Execute("DELETE FROM ARRANGE WHERE EMPLOYEEID IN @ids", new { ids = In(strIDList.Split(',').Select(long.Parse)) });
         }
 
         public long Arr_Employee_RemoveByID(List<long> empIDList, long shiftID, SHIFT_TYPE shiftType)
         {
-            return Execute("DELETE FROM ARRANGE WHERE EMPLOYEEID IN @empIDList AND SHIFTID = @shiftID AND SHIFTTYPE = @shiftType", new { empIDList, shiftID, shiftType });
+            return Execute("DELETE FROM ARRANGE WHERE EMPLOYEEID IN @empIDList AND SHIFTID = @shiftID AND SHIFTTYPE = @shiftType", new { empIDList = In(empIDList), shiftID, shiftType });
         }
 
         /// <summary>
@@ -149,7 +149,7 @@ namespace Brilator.KMS.DAO.DBAccess
             return InTx(tx =>
             {
                 Divide(tx, empIDList, beginDate, endDate);
-                return Db.Execute("DELETE FROM ARRANGE WHERE EMPLOYEEID IN @empIDList AND BEGINDATE >= @beginDate AND ENDDATE <= @endDate", new { empIDList, beginDate = beginDate.Date, endDate = endDate.Date }, tx);
+                return Db.Execute("DELETE FROM ARRANGE WHERE EMPLOYEEID IN @empIDList AND BEGINDATE >= @beginDate AND ENDDATE <= @endDate", new { empIDList = In(empIDList), beginDate = beginDate.Date, endDate = endDate.Date }, tx);
             });
         }
 
@@ -172,7 +172,7 @@ namespace Brilator.KMS.DAO.DBAccess
         private long Split(IDbTransaction tx, List<long> ids, DateTime at)
         {
             const string where = " WHERE EMPLOYEEID IN @ids AND BEGINDATE < @at AND ENDDATE >= @at";
-            object p = new { ids, at, before = at.AddDays(-1) };
+            object p = new { ids = In(ids), at, before = at.AddDays(-1) };
             long n = Db.Execute("INSERT INTO ARRANGE (EMPLOYEEID, SHIFTID, SHIFTTYPE, BEGINDATE, ENDDATE) SELECT EMPLOYEEID, SHIFTID, SHIFTTYPE, CAST(@at AS DATE), ENDDATE FROM ARRANGE" + where, p, tx);
             Db.Execute("UPDATE ARRANGE SET ENDDATE = @before" + where, p, tx);
             return n;
@@ -184,7 +184,7 @@ namespace Brilator.KMS.DAO.DBAccess
 
         public long Arr_GetByEmpIDlist(List<long> empList, DateTime beginDate, DateTime endDate, bool isAllEmp, out List<ArrangeShift> ListArrShift)
         {
-            ListArrShift = View(Query<EmployeeInfo>(EmpSql + "EMPLOYEEID IN @empList ORDER BY EMPLOYEEID", new { empList }), beginDate, endDate, isAllEmp);
+            ListArrShift = View(Query<EmployeeInfo>(EmpSql + "EMPLOYEEID IN @empList ORDER BY EMPLOYEEID", new { empList = In(empList) }), beginDate, endDate, isAllEmp);
             return ListArrShift.Count;
         }
 
@@ -214,7 +214,7 @@ namespace Brilator.KMS.DAO.DBAccess
             if (emps.Count == 0) return list;
             List<ArrangeInfo> own;
             Arr_GetByIDList(emps.Select(e => e.EmployeeID).ToList(), beginDate, endDate, out own);
-            List<ArrangeBrch> brch = Query<ArrangeBrch>("SELECT * FROM ARRANGEBRCH WHERE BRCHID IN @ids ORDER BY ARRID", new { ids = emps.Select(e => e.BrchID).Distinct() });
+            List<ArrangeBrch> brch = Query<ArrangeBrch>("SELECT * FROM ARRANGEBRCH WHERE BRCHID IN @ids ORDER BY ARRID", new { ids = In(emps.Select(e => e.BrchID).Distinct()) });
             Dictionary<long, string> names = Query<ShiftInfoBase>("SELECT SHIFTID, SHIFTNAME FROM SHIFT").ToDictionary(s => s.ShiftID, s => s.ShiftName);
             foreach (EmployeeInfo emp in emps)
                 for (DateTime d = beginDate.Date; d <= endDate.Date; d = d.AddDays(1))
@@ -308,9 +308,8 @@ namespace Brilator.KMS.DAO.DBAccess
         /// </summary>
         private List<PeriodBase> Adjusts(IEnumerable<long> ids, DateTime beginDate, DateTime endDate, ADJUSTSOURCE source)
         {
-            if (!ids.Any()) return new List<PeriodBase>();
             return Query<PeriodBase>("SELECT * FROM ADJUST WHERE EMPLOYEEID IN @ids AND BEGINTIME < @end AND ENDTIME > @begin" + (source == ADJUSTSOURCE.ALL ? "" : " AND ADJUSTSOURCE = @source") + " ORDER BY EMPLOYEEID, BEGINTIME",
-                new { ids, begin = beginDate.Date, end = endDate.Date.AddDays(1), source });
+                new { ids = In(ids), begin = beginDate.Date, end = endDate.Date.AddDays(1), source });
         }
 
         /// <summary>
@@ -323,7 +322,7 @@ namespace Brilator.KMS.DAO.DBAccess
 
         public long Adjust_ModifyOverTimePrdStatus(List<PeriodBase> prdList, OVERTIMESTATUS prdStatus)
         {
-            return Execute("UPDATE ADJUST SET OVERTIMESTATUS = @prdStatus WHERE ADJUSTID IN @ids", new { prdStatus, ids = prdList.Select(p => p.AdjustID) });
+            return Execute("UPDATE ADJUST SET OVERTIMESTATUS = @prdStatus WHERE ADJUSTID IN @ids", new { prdStatus, ids = In(prdList.Select(p => p.AdjustID)) });
         }
 
         public long Adjust_GetEmployeeIDByVacationType(short VacationTypeID, out List<long> employeeIDList)

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.Data;
 using System.Linq;
 using Brilator.KMS.Domain;
-using Dapper;
 
 namespace Brilator.KMS.DAO.DBAccess
 {
@@ -66,17 +64,9 @@ namespace Brilator.KMS.DAO.DBAccess
             return c.EmployeeIDList ?? Employees(c).Select(e => e.EmployeeID).ToList();
         }
 
-        /// <summary>
-        /// 供 IN @ids 使用：空集合换成不存在的ID -1
-        /// </summary>
-        internal static List<long> InList(IEnumerable<long> ids)
-        {
-            return ids.DefaultIfEmpty(-1).ToList();
-        }
-
         internal List<AttendInfo> Att_Get(IEnumerable<long> ids, DateTime beginDate, DateTime endDate)
         {
-            return Query<AttendInfo>("SELECT * FROM ATTEND WHERE EMPLOYEEID IN @ids AND ATTDATE BETWEEN @b AND @e ORDER BY EMPLOYEEID, ATTDATE", new { ids = InList(ids), b = beginDate.Date, e = endDate.Date });
+            return Query<AttendInfo>("SELECT * FROM ATTEND WHERE EMPLOYEEID IN @ids AND ATTDATE BETWEEN @b AND @e ORDER BY EMPLOYEEID, ATTDATE", new { ids = In(ids), b = beginDate.Date, e = endDate.Date });
         }
 
         /// <summary>

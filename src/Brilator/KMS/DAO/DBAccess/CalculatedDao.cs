@@ -42,7 +42,7 @@ namespace Brilator.KMS.DAO.DBAccess
         /// </summary>
         private long ByShift(string shiftIn, SHIFT_TYPE shiftType, List<long> ids, out string employeeIDList)
         {
-            List<long> list = Query<long>(string.Format("SELECT EMPLOYEEID FROM ARRANGE WHERE SHIFTTYPE = @shiftType AND SHIFTID IN {0} UNION SELECT E.EMPLOYEEID FROM EMPLOYEE E JOIN ARRANGEBRCH A ON A.BRCHID = E.BRCHID WHERE A.SHIFTTYPE = @shiftType AND A.SHIFTID IN {0}", shiftIn), new { shiftType, ids = AttDao.InList(ids) });
+            List<long> list = Query<long>(string.Format("SELECT EMPLOYEEID FROM ARRANGE WHERE SHIFTTYPE = @shiftType AND SHIFTID IN {0} UNION SELECT E.EMPLOYEEID FROM EMPLOYEE E JOIN ARRANGEBRCH A ON A.BRCHID = E.BRCHID WHERE A.SHIFTTYPE = @shiftType AND A.SHIFTID IN {0}", shiftIn), new { shiftType, ids = In(ids) });
             employeeIDList = string.Join(",", list);
             return list.Count;
         }

@@ -81,6 +81,14 @@ namespace Brilator.KMS.DAO.DBAccess
         }
 
         /// <summary>
+        /// 供 IN @ids 使用：Firebird 不接受 Dapper 为空列表生成的 SQL，空集合换成不存在的ID -1
+        /// </summary>
+        protected static List<long> In(IEnumerable<long> ids)
+        {
+            return ids.DefaultIfEmpty(-1).ToList();
+        }
+
+        /// <summary>
         /// INSERT ... RETURNING 主键
         /// </summary>
         protected long Insert(string sql, object param = null)

@@ -1,16 +1,5 @@
-using System;
 using System.Collections.Generic;
-using System.Data;
 using Brilator.KMS.Domain;
-using Brilator.KMS.Types;
-using Brilator.KMS.Types.Arrange;
-using Brilator.KMS.Types.Rules;
-using Brilator.KMS.Remoting;
-using Brilator.KMS.Common.ReportDefine;
-using Brilator.KMS.Common.Item;
-using Brilator.KMS.Common.Report;
-using Brilator.RCS.DBCommon;
-using Dapper;
 
 namespace Brilator.KMS.DAO.DBAccess
 {

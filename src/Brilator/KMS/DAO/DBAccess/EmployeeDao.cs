@@ -1,17 +1,9 @@
 using System;
 using System.Collections.Generic;
-using System.Data;
 using System.Linq;
 using Dapper;
 using Brilator.KMS.Domain;
-using Brilator.KMS.Types;
-using Brilator.KMS.Types.Arrange;
-using Brilator.KMS.Types.Rules;
 using Brilator.KMS.Remoting;
-using Brilator.KMS.Common.ReportDefine;
-using Brilator.KMS.Common.Item;
-using Brilator.KMS.Common.Report;
-using Brilator.RCS.DBCommon;
 
 namespace Brilator.KMS.DAO.DBAccess
 {
@@ -67,12 +59,6 @@ namespace Brilator.KMS.DAO.DBAccess
             return ids;
         }
 
-        private static List<long> In(List<long> ids)
-        {
-            // Firebird 不接受 Dapper 为空列表生成的 IN (SELECT @x WHERE 1 = 0)
-            return ids.Count == 0 ? new List<long> { -1 } : ids;
-        }
-
         private long RecycleBrchID()
         {
             return Scalar<long?>("SELECT FIRST 1 BRCHID FROM BRANCH WHERE BRCHPID = 0 AND BRCHNAME = @RecycleBrchName", new { RecycleBrchName }) ?? Brch_Add(new BranchInfo { BrchName = RecycleBrchName });
@@ -119,7 +105,7 @@ namespace Brilator.KMS.DAO.DBAccess
         {
             return InTx(() =>
             {
-                List<long> ids = BrchIDs(brchID, true, null);
+                List<long> ids = In(BrchIDs(brchID, true, null));
                 if (isDeleteEmployee)
                     DeleteEmployees("BRCHID IN @ids", new { ids });
                 else

@@ -1,16 +1,8 @@
 using System;
 using System.Collections.Generic;
-using System.Data;
 using System.Linq;
 using Brilator.KMS.Domain;
 using Brilator.KMS.Types;
-using Brilator.KMS.Types.Arrange;
-using Brilator.KMS.Types.Rules;
-using Brilator.KMS.Remoting;
-using Brilator.KMS.Common.ReportDefine;
-using Brilator.KMS.Common.Item;
-using Brilator.KMS.Common.Report;
-using Brilator.RCS.DBCommon;
 
 namespace Brilator.KMS.DAO.DBAccess
 {
@@ -116,7 +108,7 @@ namespace Brilator.KMS.DAO.DBAccess
 
         public long Rcd_ModifyImgStatus(List<long> rcdIDList, IMG_STATUS imgStatus)
         {
-            return Execute("UPDATE RCD SET IMGSTATUS = @imgStatus WHERE RCDID IN @rcdIDList", new { imgStatus, rcdIDList });
+            return Execute("UPDATE RCD SET IMGSTATUS = @imgStatus WHERE RCDID IN @rcdIDList", new { imgStatus, rcdIDList = In(rcdIDList) });
         }
 
         /// <summary>

@@ -38,7 +38,7 @@ namespace Brilator.KMS.DAO.DBAccess
         private DataTable Table(string sql, CalculateCondition c)
         {
             DataTable dt = new DataTable();
-            using (IDataReader reader = Db.ExecuteReader(sql, new { ids = AttDao.InList(new AttDao(conn).EmployeeIDs(c)), b = c.BeginDate.Date, e = c.EndDate.Date }))
+            using (IDataReader reader = Db.ExecuteReader(sql, new { ids = In(new AttDao(conn).EmployeeIDs(c)), b = c.BeginDate.Date, e = c.EndDate.Date }))
             {
                 dt.Load(reader);
             }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Brilator.KMS.Types;
 
 namespace Brilator.KMS.Types.Arrange
 {

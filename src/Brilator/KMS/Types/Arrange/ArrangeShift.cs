@@ -1,5 +1,4 @@
 using System;
-using Brilator.KMS.Types;
 
 namespace Brilator.KMS.Types.Arrange
 {
