@@ -555,7 +555,6 @@ namespace Att_RemoteServer
 
         public long BackupDB(string BackupFileName, OperationProgress2Message HandleProgress)
         {
-            FbConnection.ClearAllPools();
             BackupDB(MainForm.dbFile, BackupFileName);
             return 0;
         }
@@ -570,8 +569,10 @@ namespace Att_RemoteServer
             }
             FbConnection.ClearAllPools();
             RestoreDB(BackupFileName, restoreFile);
+            MainForm.KeepDB(false);
             System.IO.File.Delete(MainForm.dbFile);
             System.IO.File.Move(restoreFile, MainForm.dbFile);
+            MainForm.KeepDB(true);
         }
 
         public void InitializeDB()

@@ -113,9 +113,24 @@ namespace Att_RemoteServer
 
         private void MainForm_Load(object sender, EventArgs e)
         {
+            Initialize_DaoDriver_DB();
+            keepDb = new FirebirdExecuteSql(DaoManager.connCreator.ConnString + ";pooling=false").Connection;
             RegisterService();
             this.Opacity = 0;
             notifyIcon1.Visible = true;
+        }
+
+        /// <summary>
+        /// 主线程上一直打开的连接：Mono 下嵌入式 Firebird 在别的线程上关闭数据库（断开最后一个连接）时会空转，故数据库只在主线程上关闭
+        /// </summary>
+        private static System.Data.IDbConnection keepDb;
+
+        /// <summary>
+        /// 在主线程上打开或关闭 keepDb（还原时换数据库文件）
+        /// </summary>
+        public static void KeepDB(bool open)
+        {
+            Application.OpenForms[0].Invoke(open ? (MethodInvoker)keepDb.Open : keepDb.Close);
         }
 
         public static void Initialize_DaoDriver_DB()

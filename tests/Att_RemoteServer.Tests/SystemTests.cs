@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.IO;
 using System.Linq;
 using Brilator.KMS.DAO.ExceptionTypes;
@@ -49,7 +50,7 @@ namespace Att_RemoteServer.Tests
         [Fact]
         public void Database_AnswersQueryAndVersion()
         {
-            System.Data.DataTable dt;
+            DataTable dt;
             fixture.Server.DataTable_GetBySql("select VERSIONNO, LOCKSTATUS from DBVERSION", out dt);
             Assert.Equal(1, dt.Rows.Count);
             Assert.True(fixture.Server.JudgeVersion(true));
@@ -67,7 +68,7 @@ namespace Att_RemoteServer.Tests
             string tag = Guid.NewGuid().ToString("N").Substring(0, 20);
             Assert.Equal(1, fixture.Server.ExcuteSqlScript(new[] { "create table T" + tag + " (A integer)", "insert into T" + tag + " values (1)" }));
             Assert.Equal(0, fixture.Server.ExcuteSqlScript(new[] { "insert into T" + tag + " values (2)", "insert into NO_SUCH_TABLE values (1)" }));
-            System.Data.DataTable dt;
+            DataTable dt;
             fixture.Server.DataTable_GetBySql("select * from T" + tag, out dt);
             Assert.Equal(2, dt.Rows.Count);
         }
@@ -90,19 +91,34 @@ namespace Att_RemoteServer.Tests
         }
 
         [Fact]
-        public void BackupAndRestore_BringBackTheBackedUpData()
+        public void DatabaseError_ReachesTheClientWithTheDatabasesMessage()
         {
-            // Firebird 3.0.11 embedded under Mono can spin in its monitoring code when a backup runs
-            // in a server process that has served many calls: back up from a fresh process.
-            fixture.Restart();
+            Assert.Contains("NO_SUCH_TABLE", Assert.Throws<DataException>(() => BadQuery()).Message);
+        }
+
+        private void BadQuery()
+        {
+            DataTable dt;
+            fixture.Server.DataTable_GetBySql("select * from NO_SUCH_TABLE", out dt);
+        }
+
+        [Fact]
+        public void BackupAndRestore_BringBackTheBackedUpData_AfterAFailedCall()
+        {
             string tag = Guid.NewGuid().ToString("N");
             string backup = Path.Combine(fixture.Dir, tag + ".fbk");
-            AddLog(tag + "before");
-            fixture.Server.BackupDB(backup, null);
-            AddLog(tag + "after");
-            fixture.Server.RestoreDB(backup, null);
-            Assert.True(LogExists(tag + "before"));
-            Assert.False(LogExists(tag + "after"));
+            for (int i = 0; i < 3; i++)
+            {
+                AddLog(tag + "before" + i);
+                fixture.Server.BackupDB(backup + i, null);
+                AddLog(tag + "after" + i);
+                Assert.ThrowsAny<Exception>(() => BadQuery());
+                fixture.Server.RestoreDB(backup + i, null);
+                Assert.True(LogExists(tag + "before" + i));
+                Assert.False(LogExists(tag + "after" + i));
+            }
+            Assert.ThrowsAny<Exception>(() => fixture.Server.RestoreDB(Path.Combine(fixture.Dir, "Att_RemoteServer.exe"), null));
+            Assert.True(LogExists(tag + "before2"));
 
             File.WriteAllText(Path.Combine(fixture.Dir, "DB", "tempBack.bak"), "left over");
             Assert.Throws<OperationCanceledException>(() => fixture.Server.RestoreDB(backup, null));

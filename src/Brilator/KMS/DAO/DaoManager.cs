@@ -4,7 +4,7 @@ using Brilator.KMS.DAO.DBAccess;
 namespace Brilator.KMS.DAO
 {
     /// <summary>
-    /// 为每个 DAO 接口取一个新连接上的实现，用完由 Release_DbConnection 释放
+    /// 为每个 DAO 接口取一个新连接上的实现，用完由 Release_DbConnection 释放（调用失败时由 DaoProxy 释放）
     /// </summary>
     public static class DaoManager
     {
@@ -13,7 +13,7 @@ namespace Brilator.KMS.DAO
         private static IExecuteSql Create<T>(Func<IExecuteSql, T> newDao, out T dao)
         {
             IExecuteSql conn = connCreator.CreateConn();
-            dao = newDao(conn);
+            dao = (T)new DaoProxy(typeof(T), newDao(conn), conn).GetTransparentProxy();
             return conn;
         }
 

@@ -66,7 +66,7 @@ namespace Brilator.KMS.Business.ProcData
                         ShiftInfoBase shift = need.ShiftList.FirstOrDefault(s => s.ShiftID == arr?.ShiftID);
                         days.Add(calc.Calc(emp.EmployeeID, day, shift, rcds[emp.EmployeeID], adjusts, used));
                     }
-                    ((AttDao)_dao).Att_Replace(emp.EmployeeID, c.BeginDate, c.EndDate, days);
+                    new AttDao(conn).Att_Replace(emp.EmployeeID, c.BeginDate, c.EndDate, days);
                     dicEmployeeRcdList[emp.EmployeeID] = used;
                     state.Done++;
                     funcProgress?.Invoke(state.Done, state.Total, emp.EmployeeName);
