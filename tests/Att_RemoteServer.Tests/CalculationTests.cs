@@ -58,6 +58,20 @@ namespace Att_RemoteServer.Tests
             adjusts.Add(new PeriodBase { EmployeeID = e[emp], AdjustType = type, BeginTime = Mon.AddDays(day).AddMinutes(from), EndTime = Mon.AddDays(day).AddMinutes(to) });
         }
 
+        /// <summary>
+        /// 加入打卡，算部门 Mon 起 n 天，读回结果
+        /// </summary>
+        private List<AttendInfo> Calc(long brch, int n)
+        {
+            List<RcdInfo> list = rcds;
+            s.Rcd_AddList(ref list);
+            Dictionary<long, List<RcdRet>> used;
+            s.ProcBrch(brch, false, null, Mon, Mon.AddDays(n - 1), out used, null, null, Uid());
+            List<AttendInfo> days;
+            s.Att_GetByBrchID(new CalculateCondition { BrchID = brch, BeginDate = Mon, EndDate = Mon.AddDays(n - 1) }, out days);
+            return days;
+        }
+
         [Fact]
         public void ProcBrch_Week_DaysReportAbnormalManualChangeAndCalInfo()
         {
@@ -119,6 +133,40 @@ namespace Att_RemoteServer.Tests
             CalculateNeedInfo need;
             Assert.Equal(2, s.Cal_GetCalculateNeedInfo(brch, null, Mon, Mon.AddDays(1), out need, null));
             Assert.Equal("4 1 2 4", need.ArrangeShiftList.Count + " " + need.ShiftList.Count + " " + need.PeriodList.Count + " " + need.AttendList.Count);
+        }
+
+        [Fact]
+        public void ProcBrch_ReadsTheRuleAsChanged()
+        {
+            long brch = Setup(1);
+            AttRuleInfo r;
+            s.AttRule_GetByID(s.AttRule_Add(new AttRuleInfo { RuleName = Uid(), BasicInfoList = new List<BasicInfo> { new BasicInfo { LateAllowMinutes = 5 } } }), out r);
+            Punch(0, 0, 490, 720, 780, 1020);
+            Assert.Equal(1, Calc(brch, 1)[0].LateCount);
+            r.BasicInfoList[0].LateAllowMinutes = 15;
+            s.AttRule_BasicInfo_Change(r.BasicInfoList);
+            Assert.Equal(0, Calc(brch, 1)[0].LateCount);
+        }
+
+        [Fact]
+        public void ProcBrch_RemovedShiftStillArranged_DayWithoutShift()
+        {
+            long brch = Setup(1);
+            s.Shift_RemoveByID(SHIFT_TYPE.NORMAL, shift.ShiftID);
+            Assert.Equal(0L, Calc(brch, 1).Single().ShiftID);
+        }
+
+        [Fact]
+        public void ProcBrch_SigninAndSumDays_FromTheirPunches()
+        {
+            long brch = Setup(0);
+            foreach (ShiftInfoBase sh in new ShiftInfoBase[] { new ShiftInfoSignin { ShiftName = Uid(), ShiftType = SHIFT_TYPE.SIGNIN }, new ShiftInfoSum { ShiftName = Uid(), ShiftType = SHIFT_TYPE.SUM, SumMinutes = 480 } })
+            {
+                e.Add(s.Employee_Add(new EmployeeInfo { EmployeeCode = Uid(), EmployeeName = sh.ShiftName, BrchID = brch }));
+                s.Arr_Add(new ArrangeInfo { EmployeeID = e.Last(), ShiftID = s.Shift_Add(sh), ShiftType = sh.ShiftType, BeginDate = Mon, EndDate = Mon.AddDays(1) });
+            }
+            Punch(0, 0, 600); Punch(1, 0, 470, 700, 1010);
+            Assert.Equal(new[] { "0 0 0", "0 0 1", "480 540 0", "480 0 1" }, Calc(brch, 2).Select(a => a.DueMinutes + " " + a.WorkMinutes + " " + a.AbsentCount));
         }
 
         [Fact]

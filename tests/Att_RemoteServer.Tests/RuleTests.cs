@@ -91,6 +91,16 @@ namespace Att_RemoteServer.Tests
         }
 
         [Fact]
+        public void Reset_OfTheDefaultFromItself_KeepsItsRows()
+        {
+            long id = s.AttRule_Init();
+            string before = Values(Get(id));
+            s.AttRule_BasicInfo_ReSet(id, id);
+            s.AttRule_Recover(Get(id));
+            Assert.Equal(before, Values(Get(id)));
+        }
+
+        [Fact]
         public void AttRule_Delete_RemovesTheRuleAndItsRows()
         {
             AttRuleInfo r = Add();

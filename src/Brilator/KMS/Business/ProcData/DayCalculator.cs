@@ -37,8 +37,11 @@ namespace Brilator.KMS.Business.ProcData
         {
             List<PeriodNormal> periods = Periods(shift as ShiftInfo, day);
             AttendInfo att = new AttendInfo { EmployeeID = employeeID, AttDate = day, ShiftID = shift?.ShiftID ?? 0, ShiftType = shift?.ShiftType ?? SHIFT_TYPE.NORMAL };
-            att.DayType = periods.Count == 0 ? DAY_REST : unNormalDays.Where(u => u.BeginDate.Date <= day && u.EndDate.Date >= day).Select(u => u.DayType).FirstOrDefault();
+            bool whole = shift is ShiftInfoSignin || shift is ShiftInfoSum;
+            att.DayType = periods.Count == 0 && !whole ? DAY_REST : unNormalDays.Where(u => u.BeginDate.Date <= day && u.EndDate.Date >= day).Select(u => u.DayType).FirstOrDefault();
             int usedBefore = used.Count;
+            if (whole && att.DayType == DAY_WORK)
+                Whole(att, shift as ShiftInfoSum, rcds, used);
             foreach (PeriodNormal prd in periods)
                 Period(att, prd, rcds, adjusts, used);
             att.OverTimeMinutes += Overlap(day, day.AddDays(1), adjusts.Where(a => a.AdjustType == PeriodBase.OVERTIME && a.OverTimeStatus == OVERTIMESTATUS.APPROVED));
@@ -95,6 +98,19 @@ namespace Brilator.KMS.Business.ProcData
                 att.EarlyMinutes += early;
             }
             att.WorkMinutes += Worked(on, off, onRcd, offRcd);
+        }
+
+        /// <summary>
+        /// 签到、计时班次：当天有卡即出勤，无卡旷工；计时班次应出勤 sum.SumMinutes，工作为当天首末卡之间
+        /// </summary>
+        private static void Whole(AttendInfo att, ShiftInfoSum sum, List<RcdRet> rcds, List<RcdRet> used)
+        {
+            List<RcdRet> day = rcds.Where(r => r.RcdTime.Date == att.AttDate && !used.Contains(r)).ToList();
+            used.AddRange(day);
+            att.DueMinutes = sum?.SumMinutes ?? 0;
+            att.AbsentCount = day.Count == 0 ? 1 : 0;
+            att.AbsentMinutes = att.AbsentCount * att.DueMinutes;
+            att.WorkMinutes = sum == null || day.Count == 0 ? 0 : Minutes(day[0].RcdTime, day.Last().RcdTime);
         }
 
         /// <summary>

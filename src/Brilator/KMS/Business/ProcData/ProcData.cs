@@ -17,7 +17,7 @@ namespace Brilator.KMS.Business.ProcData
     public static class ProcData
     {
         /// <summary>
-        /// 计算所用的考勤规则；为空时用默认规则
+        /// 计算按其 RuleID 从数据库读规则；为空或已删时用默认规则
         /// </summary>
         public static AttRuleInfo ruleInfo;
 
@@ -51,7 +51,7 @@ namespace Brilator.KMS.Business.ProcData
                 Dictionary<long, List<RcdRet>> rcds;
                 // 打卡取到次日，供跨零点的时段
                 new RcdDao(conn).Rcd_GetByEmpIdAndTime(new CalculateCondition { EmployeeIDList = need.EmployeeList.Select(e => e.EmployeeID).ToList(), BeginDate = c.BeginDate, EndDate = c.EndDate.AddDays(1) }, RCD_ISVALIDATE.VALID, out rcds);
-                DayCalculator calc = new DayCalculator(ruleInfo ?? DefaultRule(conn));
+                DayCalculator calc = new DayCalculator(Rule(conn));
                 state.Total = need.EmployeeList.Count;
                 foreach (EmployeeInfo emp in need.EmployeeList.TakeWhile(e => !state.Cancel))
                 {
@@ -101,11 +101,12 @@ namespace Brilator.KMS.Business.ProcData
                     state.Cancel = true;
         }
 
-        private static AttRuleInfo DefaultRule(IExecuteSql conn)
+        private static AttRuleInfo Rule(IExecuteSql conn)
         {
             IRuleDao ruleDao = new RuleDao(conn);
             AttRuleInfo rule;
-            ruleDao.AttRule_GetByID(ruleDao.AttRule_Init(), out rule);
+            if (ruleInfo == null || ruleDao.AttRule_GetByID(ruleInfo.RuleID, out rule) == 0)
+                ruleDao.AttRule_GetByID(ruleDao.AttRule_Init(), out rule);
             return rule;
         }
     }

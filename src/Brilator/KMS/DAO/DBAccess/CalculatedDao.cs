@@ -69,7 +69,7 @@ namespace Brilator.KMS.DAO.DBAccess
             info.ArrangeShiftList = view;
             info.AdjustList = adjusts;
             IShiftDao shiftDao = new ShiftDao(conn);
-            info.ShiftList = view.Where(a => a.ShiftID > 0).GroupBy(a => a.ShiftID).Select(g => { ShiftInfoBase shift; shiftDao.Shift_GetByID(g.First().ShiftType, g.Key, out shift); return shift; }).ToList();
+            info.ShiftList = view.Where(a => a.ShiftID > 0).GroupBy(a => a.ShiftID).Select(g => { ShiftInfoBase shift; shiftDao.Shift_GetByID(g.First().ShiftType, g.Key, out shift); return shift; }).Where(s => s != null).ToList();
             info.PeriodList = info.ShiftList.OfType<ShiftInfo>().SelectMany(s => s.DayPrdList.Values.SelectMany(l => l)).GroupBy(p => p.PrdID).Select(g => g.First()).ToList();
             info.AttendList = attDao.Att_Get(ids, c.BeginDate, c.EndDate);
             return info;

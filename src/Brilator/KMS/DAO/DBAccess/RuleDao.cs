@@ -58,10 +58,12 @@ namespace Brilator.KMS.DAO.DBAccess
         private long DeleteRule(Type t, long ruleID) => Execute("DELETE FROM " + t.Name + " WHERE RULEID = @ruleID", new { ruleID });
 
         /// <summary>
-        /// 该节：删去 ruleID 的行，复制默认规则的行
+        /// 该节：删去 ruleID 的行，复制默认规则的行；两者为同一规则时不动
         /// </summary>
         private long Reset(Type t, long ruleID, long defaultRuleID)
         {
+            if (ruleID == defaultRuleID)
+                return 0;
             DeleteRule(t, ruleID);
             return AddRows(Rows(t, defaultRuleID), ruleID);
         }
