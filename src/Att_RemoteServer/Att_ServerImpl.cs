@@ -30,7 +30,7 @@ namespace Att_RemoteServer
         private string updateFilePath = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "UpdateSoftWare");
         public Att_ServerImpl()
         {
-            MainForm m = new MainForm();
+            new MainForm().Dispose();
 
             MainForm.Initialize_DaoDriver_DB();
         }

@@ -9,6 +9,7 @@ namespace Att_RemoteServer
             if (disposing && (components != null))
             {
                 components.Dispose();
+                contextMenuStrip1.Dispose();
             }
             base.Dispose(disposing);
         }

@@ -56,6 +56,25 @@ namespace Att_RemoteServer.Tests
         }
 
         [Fact]
+        public void Brch_ModifyBrchPID_UnderItselfOrItsChild_ChangesNothing()
+        {
+            long root = Brch(0), a = Brch(root), b = Brch(a);
+            Assert.Equal(0, s.Brch_ModifyBrchPID(root, a, 0, 0, 0) + s.Brch_ModifyBrchPID(a, a, 0, root, 0));
+            Assert.Equal(new[] { root, a, b }, Children(root, true));
+        }
+
+        [Fact]
+        public void Employee_Modify_ReadWithoutHdcpAndPhoto_KeepsThem()
+        {
+            long brch = Brch(0);
+            s.Employee_Add(new EmployeeInfo { EmployeeCode = Uid(), BrchID = brch, Hdcp = new byte[] { 1 }, Photo = new byte[] { 2 } });
+            s.Employee_GetByBrchID(brch, false, false, false, out list, null);
+            s.Employee_Modify(list[0]);
+            s.Employee_GetByBrchID(brch, false, true, true, out list, null);
+            Assert.Equal(new byte[] { 1, 2 }, list[0].Hdcp.Concat(list[0].Photo));
+        }
+
+        [Fact]
         public void Brch_RemoveByID_KeepsEmployeesInRecycleOrDeletesThem()
         {
             long root = Brch(0);

@@ -62,6 +62,24 @@ namespace Att_RemoteServer.Tests
         }
 
         [Fact]
+        public void Report_EmployeeAndDevice_JoinedThroughRcd_MissingItemLeftOut()
+        {
+            var s = fixture.Server;
+            string code = Uid("e-"), dev = Uid("d-");
+            long emp = s.Employee_Add(new EmployeeInfo { EmployeeCode = code, BrchID = 1 });
+            s.Rcd_Add(new RcdInfo { EmployeeID = emp, RcdTime = DateTime.Now, DevID = s.Dev_Add(new DevInfo { DevName = dev }, null) }, false, null, out _);
+            var atoms = s.GetAllAtomItem();
+            var report = new ReportInfo { ReportID = Uid("r-") };
+            report.Items.AddRange(new DBItem[] { atoms["EMPLOYEE.EMPLOYEECODE"], atoms["DEVICE.DEVNAME"], new DBConstantItem { ItemID = Uid("gone-") } });
+            report = s.CreateDataTable(report);
+            report.Conditions.Add(new ReportInfoWhere { WhereStr = "EMPLOYEE.EMPLOYEEID = " + emp });
+            s.SaveReport(report);
+            s.GetReportInfo(out var reports);
+            DataRow r = s.GetDtByStr(reports[report.ReportID]).Rows.Cast<DataRow>().Single();
+            Assert.Equal(code + "/" + dev, r["EMPLOYEE.EMPLOYEECODE"] + "/" + r["DEVICE.DEVNAME"]);
+        }
+
+        [Fact]
         public void CustomItem_SavedChangedRemoved()
         {
             var s = fixture.Server;

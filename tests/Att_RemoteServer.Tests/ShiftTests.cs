@@ -65,6 +65,16 @@ namespace Att_RemoteServer.Tests
         }
 
         [Fact]
+        public void Shift_RemoveByID_WithAnotherType_KeepsItsPeriods()
+        {
+            var shift = new ShiftInfo { ShiftName = Name(), DayPrdList = new Dictionary<int, List<PeriodNormal>> { { 0, new List<PeriodNormal> { AddPrd() } } } };
+            shift.ShiftID = S.Shift_Add(shift);
+            Assert.Equal(0, S.Shift_RemoveByID(SHIFT_TYPE.SUM, shift.ShiftID));
+            S.Shift_Get_Normal(shift.ShiftID, SHIFT_TYPE.NORMAL, out shift);
+            Assert.Single(shift.DayPrdList);
+        }
+
+        [Fact]
         public void Shift_SigninAndSum_AddGetModifyRemove()
         {
             var signin = new ShiftInfoSignin { ShiftName = Name(), ShiftType = SHIFT_TYPE.SIGNIN };

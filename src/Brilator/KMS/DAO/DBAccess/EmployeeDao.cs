@@ -125,6 +125,7 @@ namespace Brilator.KMS.DAO.DBAccess
         /// </summary>
         public long Brch_ModifyBrchPID(long brchID, long newPID, short newOrder, long oldPID, long oldOrder)
         {
+            if (BrchIDs(brchID, true, null).Contains(newPID)) return 0;
             var p = new { brchID, newPID, newOrder, oldPID, oldOrder };
             return InTx(() =>
             {
@@ -232,7 +233,7 @@ namespace Brilator.KMS.DAO.DBAccess
             return InTx(() =>
             {
                 SaveAdditions(employee.EmployeeID, employee.AdditionInfoList);
-                return Execute("UPDATE EMPLOYEE SET EMPLOYEECODE = @EmployeeCode, EMPLOYEENAME = @EmployeeName, BRCHID = @BrchID, CARDNO = @CardNo, HDCP = @Hdcp, PHOTO = @Photo WHERE EMPLOYEEID = @EmployeeID", employee);
+                return Execute("UPDATE EMPLOYEE SET EMPLOYEECODE = @EmployeeCode, EMPLOYEENAME = @EmployeeName, BRCHID = @BrchID, CARDNO = @CardNo, HDCP = COALESCE(@Hdcp, HDCP), PHOTO = COALESCE(@Photo, PHOTO) WHERE EMPLOYEEID = @EmployeeID", employee);
             });
         }
 

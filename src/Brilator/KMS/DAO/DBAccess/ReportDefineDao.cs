@@ -47,7 +47,7 @@ namespace Brilator.KMS.DAO.DBAccess
             foreach (ReportInfo r in dicReprotInfo.Values)
             {
                 object id = new { r.ReportID };
-                r.Items = Query<string>("SELECT ITEMID FROM RPTREPORTITEM WHERE REPORTID = @ReportID ORDER BY ID", id).Select(i => items[i]).ToList();
+                r.Items = Query<string>("SELECT ITEMID FROM RPTREPORTITEM WHERE REPORTID = @ReportID ORDER BY ID", id).Where(items.ContainsKey).Select(i => items[i]).ToList();
                 r.TableJoins = Query<ReportTableJoin>("SELECT * FROM RPTTABLEJOIN WHERE REPORTID = @ReportID ORDER BY ID", id);
                 r.Conditions = Query<ReportInfoWhere>("SELECT * FROM RPTWHERE WHERE REPORTID = @ReportID", id);
             }
@@ -159,14 +159,37 @@ namespace Brilator.KMS.DAO.DBAccess
             List<string> tables = sourceReportInfo.Items.Where(i => !string.IsNullOrEmpty(i.TableNames)).SelectMany(i => i.TableNames.Split(',')).Distinct().ToList();
             List<string> joined = tables.Take(1).ToList();
             sourceReportInfo.TableJoins = new List<ReportTableJoin>();
-            DBTableRelations rel;
-            while ((rel = relations.FirstOrDefault(x => joined.Contains(x.Table1) && !joined.Contains(x.Table2) && tables.Contains(x.Table2))) != null)
+            List<DBTableRelations> path;
+            while ((path = Path(relations, joined, tables)) != null)
             {
-                sourceReportInfo.TableJoins.Add(new ReportTableJoin { JoinType = "LEFT JOIN", Table1 = rel.Table1, Column1 = rel.Column1, Table2 = rel.Table2, Column2 = rel.Column2 });
-                joined.Add(rel.Table2);
+                foreach (DBTableRelations rel in path)
+                {
+                    sourceReportInfo.TableJoins.Add(new ReportTableJoin { JoinType = "LEFT JOIN", Table1 = rel.Table1, Column1 = rel.Column1, Table2 = rel.Table2, Column2 = rel.Column2 });
+                    joined.Add(rel.Table2);
+                }
             }
             sourceReportInfo.TableNames = string.Join(",", joined);
             return sourceReportInfo;
+        }
+
+        /// <summary>
+        /// 由已连接的表到最近的未连接的选中表所经的表关系（广度优先）；没有则为 null
+        /// </summary>
+        private static List<DBTableRelations> Path(List<DBTableRelations> relations, List<string> joined, List<string> tables)
+        {
+            var paths = joined.ToDictionary(t => t, t => new List<DBTableRelations>());
+            for (Queue<string> next = new Queue<string>(joined); next.Count > 0;)
+            {
+                string t = next.Dequeue();
+                if (!joined.Contains(t) && tables.Contains(t))
+                    return paths[t];
+                foreach (DBTableRelations rel in relations.Where(x => x.Table1 == t && !paths.ContainsKey(x.Table2)))
+                {
+                    paths[rel.Table2] = paths[t].Concat(new[] { rel }).ToList();
+                    next.Enqueue(rel.Table2);
+                }
+            }
+            return null;
         }
         #endregion
 

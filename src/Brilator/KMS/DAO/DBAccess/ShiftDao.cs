@@ -168,7 +168,7 @@ namespace Brilator.KMS.DAO.DBAccess
         {
             return InTx(tx =>
             {
-                Db.Execute("delete from SHIFTPERIOD where SHIFTID = @shiftID", new { shiftID }, tx);
+                Db.Execute("delete from SHIFTPERIOD where SHIFTID in (select SHIFTID from SHIFT" + ArrWhere + ")", new { shiftID, shiftType }, tx);
                 return Db.Execute("delete from SHIFT" + ArrWhere, new { shiftID, shiftType }, tx);
             });
         }
