@@ -121,12 +121,12 @@ namespace Att_RemoteServer
         }
 
         /// <summary>
-        /// 主线程上一直打开的连接：Mono 下嵌入式 Firebird 在别的线程上关闭数据库（断开最后一个连接）时会空转，故数据库只在主线程上关闭
+        /// 主线程上一直打开的连接：Mono 下嵌入式 Firebird 在别的线程上关闭数据库时会空转
         /// </summary>
         private static System.Data.IDbConnection keepDb;
 
         /// <summary>
-        /// 在主线程上打开或关闭 keepDb（还原时换数据库文件）
+        /// 在主线程上打开或关闭 keepDb
         /// </summary>
         public static void KeepDB(bool open)
         {

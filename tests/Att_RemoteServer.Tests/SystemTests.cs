@@ -91,37 +91,25 @@ namespace Att_RemoteServer.Tests
         }
 
         [Fact]
-        public void DatabaseError_ReachesTheClientWithTheDatabasesMessage()
-        {
-            Assert.Contains("NO_SUCH_TABLE", Assert.Throws<DataException>(() => BadQuery()).Message);
-        }
-
-        private void BadQuery()
-        {
-            DataTable dt;
-            fixture.Server.DataTable_GetBySql("select * from NO_SUCH_TABLE", out dt);
-        }
-
-        [Fact]
         public void BackupAndRestore_BringBackTheBackedUpData_AfterAFailedCall()
         {
-            string tag = Guid.NewGuid().ToString("N");
-            string backup = Path.Combine(fixture.Dir, tag + ".fbk");
+            string tag = Guid.NewGuid().ToString("N"), backup = Path.Combine(fixture.Dir, tag);
             for (int i = 0; i < 3; i++)
             {
-                AddLog(tag + "before" + i);
+                AddLog(tag + i);
                 fixture.Server.BackupDB(backup + i, null);
-                AddLog(tag + "after" + i);
-                Assert.ThrowsAny<Exception>(() => BadQuery());
+                AddLog(tag + "after");
+                // the error reaches the client; the failed call releases its connection
+                Assert.Contains("NO_SUCH_TABLE", Assert.Throws<DataException>(() => fixture.Server.DataTable_GetBySql("select * from NO_SUCH_TABLE", out DataTable dt)).Message);
                 fixture.Server.RestoreDB(backup + i, null);
-                Assert.True(LogExists(tag + "before" + i));
-                Assert.False(LogExists(tag + "after" + i));
+                Assert.True(LogExists(tag + i));
+                Assert.False(LogExists(tag + "after"));
             }
             Assert.ThrowsAny<Exception>(() => fixture.Server.RestoreDB(Path.Combine(fixture.Dir, "Att_RemoteServer.exe"), null));
-            Assert.True(LogExists(tag + "before2"));
+            Assert.True(LogExists(tag + 2));
 
             File.WriteAllText(Path.Combine(fixture.Dir, "DB", "tempBack.bak"), "left over");
-            Assert.Throws<OperationCanceledException>(() => fixture.Server.RestoreDB(backup, null));
+            Assert.Throws<OperationCanceledException>(() => fixture.Server.RestoreDB(backup + 0, null));
             File.Delete(Path.Combine(fixture.Dir, "DB", "tempBack.bak"));
         }
     }

@@ -9,7 +9,7 @@ using Brilator.KMS.DAO.DBAccess;
 namespace Brilator.KMS.DAO
 {
     /// <summary>
-    /// DaoManager 交出的 DAO：调用失败时关闭其连接；数据库的异常换成能传到客户端的 DataException，带着数据库的消息
+    /// DaoManager 交出的 DAO：调用失败时关闭其连接，数据库的异常换成能传到客户端的 DataException
     /// </summary>
     internal class DaoProxy : RealProxy
     {
