@@ -9,7 +9,6 @@ namespace Att_RemoteServer
             if (disposing && (components != null))
             {
                 components.Dispose();
-                contextMenuStrip1.Dispose();
             }
             base.Dispose(disposing);
         }

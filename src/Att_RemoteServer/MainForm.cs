@@ -29,7 +29,9 @@ namespace Att_RemoteServer
     {
         public MainForm()
         {
-            InitializeComponent();
+            // 只有托盘窗体（第一个）建组件
+            if (Application.OpenForms.Count == 0)
+                InitializeComponent();
             firstUser = true;
             RegisterDataBase();
         }
