@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 
 namespace Att_RemoteServer
@@ -241,11 +242,27 @@ namespace Att_RemoteServer
                 {
                     ms.Write(temp, 0, temp.Length);
                     ms.Position = 0;
-                    returnValue = (new BinaryFormatter().Deserialize(ms));
+                    returnValue = (new BinaryFormatter { Binder = new ValueBinder() }.Deserialize(ms));
                 }
               
             }
             return returnValue;
+        }
+
+        /// <summary>
+        /// ReadObject 只还原基本类型的值
+        /// </summary>
+        private class ValueBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = Type.GetType(typeName + ", " + assemblyName, true);
+                if (type.IsPrimitive || type == typeof(string) || type == typeof(DateTime) || type == typeof(decimal))
+                {
+                    return type;
+                }
+                throw new SerializationException(typeName);
+            }
         }
 
         public ArrayList ReadSections()
@@ -289,7 +306,7 @@ namespace Att_RemoteServer
                                 string keyName;
                                 string keyValue;
 
-                                keyName = aLine.Substring(0, equalSign);
+                                keyName = aLine.Substring(0, equalSign).Trim();
 
                                 if (keyName.Length == 0)
                                 {
@@ -298,7 +315,7 @@ namespace Att_RemoteServer
 
                                 if (keyName.Length < (aLine.Length - 1))
                                 {
-                                    keyValue = aLine.Substring(equalSign + 1, aLine.Length - equalSign - 1);
+                                    keyValue = aLine.Substring(equalSign + 1, aLine.Length - equalSign - 1).Trim();
                                 }
                                 else
                                 {

@@ -28,7 +28,7 @@ namespace Brilator.KMS.DAO.DBAccess
 
         public long Arr_Brch_Add(ArrangeBrch arrObj)
         {
-            return Insert("INSERT INTO ARRANGEBRCH (BRCHID, SHIFTID, SHIFTTYPE) VALUES (@BrchID, @ShiftID, @ShiftType) RETURNING ARRID", arrObj);
+            return Scalar<long>("INSERT INTO ARRANGEBRCH (BRCHID, SHIFTID, SHIFTTYPE) VALUES (@BrchID, @ShiftID, @ShiftType) RETURNING ARRID", arrObj);
         }
 
         public long Arr_Brch_Remove(ArrangeBrch arrObj)
@@ -80,7 +80,7 @@ namespace Brilator.KMS.DAO.DBAccess
 
         public long Arr_Add(ArrangeInfo arrObj)
         {
-            return Insert(ArrInsert + " RETURNING ARRID", arrObj);
+            return Scalar<long>(ArrInsert + " RETURNING ARRID", arrObj);
         }
 
         public long Arr_Add(List<ArrangeInfo> listArr)

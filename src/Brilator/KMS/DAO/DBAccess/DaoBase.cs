@@ -87,13 +87,5 @@ namespace Brilator.KMS.DAO.DBAccess
         {
             return ids.DefaultIfEmpty(-1).ToList();
         }
-
-        /// <summary>
-        /// INSERT ... RETURNING 主键
-        /// </summary>
-        protected long Insert(string sql, object param = null)
-        {
-            return Db.ExecuteScalar<long>(sql, param, tx);
-        }
     }
 }

@@ -18,7 +18,7 @@ namespace Brilator.KMS.DAO.DBAccess
         {
             return InTx(() =>
             {
-                long id = Insert("INSERT INTO DEVICE (DEVNAME, DEVIP, DEVPORT, DEVSN) VALUES (@DevName, @DevIP, @DevPort, @DevSN) RETURNING DEVID", DevObj);
+                long id = Scalar<long>("INSERT INTO DEVICE (DEVNAME, DEVIP, DEVPORT, DEVSN) VALUES (@DevName, @DevIP, @DevPort, @DevSN) RETURNING DEVID", DevObj);
                 if (onlineUserAdminID.HasValue)
                     Execute("INSERT INTO ADMINDEVICE (ADMINID, DEVID) VALUES (@onlineUserAdminID, @id)", new { onlineUserAdminID, id });
                 return id;
@@ -73,7 +73,7 @@ namespace Brilator.KMS.DAO.DBAccess
 
         public long DevAdmin_Add(DevAdminInfo devAdmin)
         {
-            return Insert("INSERT INTO DEVADMIN (DEVID, EMPLOYEEID, ADMINLEVEL) VALUES (@DevID, @EmployeeID, @AdminLevel) RETURNING DEVADMINID", devAdmin);
+            return Scalar<long>("INSERT INTO DEVADMIN (DEVID, EMPLOYEEID, ADMINLEVEL) VALUES (@DevID, @EmployeeID, @AdminLevel) RETURNING DEVADMINID", devAdmin);
         }
 
         public long DevAdmin_RemoveByID(long devAdminID)

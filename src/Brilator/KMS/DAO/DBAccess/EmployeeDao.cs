@@ -82,7 +82,7 @@ namespace Brilator.KMS.DAO.DBAccess
         #region 部门
         public long Brch_Add(BranchInfo brchObj)
         {
-            return Insert("INSERT INTO BRANCH (BRCHPID, BRCHNAME, BRCHORDER) VALUES (@BrchPID, @BrchName, @BrchOrder) RETURNING BRCHID", brchObj);
+            return Scalar<long>("INSERT INTO BRANCH (BRCHPID, BRCHNAME, BRCHORDER) VALUES (@BrchPID, @BrchName, @BrchOrder) RETURNING BRCHID", brchObj);
         }
 
         public long Brch_GetAll(out List<BranchInfo> brchList)
@@ -158,7 +158,7 @@ namespace Brilator.KMS.DAO.DBAccess
         {
             return InTx(() =>
             {
-                long id = Insert("INSERT INTO EMPLOYEE (EMPLOYEECODE, EMPLOYEENAME, BRCHID, CARDNO, HDCP, PHOTO) VALUES (@EmployeeCode, @EmployeeName, @BrchID, @CardNo, @Hdcp, @Photo) RETURNING EMPLOYEEID", employee);
+                long id = Scalar<long>("INSERT INTO EMPLOYEE (EMPLOYEECODE, EMPLOYEENAME, BRCHID, CARDNO, HDCP, PHOTO) VALUES (@EmployeeCode, @EmployeeName, @BrchID, @CardNo, @Hdcp, @Photo) RETURNING EMPLOYEEID", employee);
                 SaveAdditions(id, employee.AdditionInfoList);
                 return id;
             });
@@ -331,7 +331,7 @@ namespace Brilator.KMS.DAO.DBAccess
         #region 人员附加属性
         public long Employee_Addition_Add(EmployeeAdditionDef addDef)
         {
-            return Insert("INSERT INTO EMPLOYEEADDITIONDEF (ADDDEFNAME) VALUES (@AddDefName) RETURNING ADDDEFID", addDef);
+            return Scalar<long>("INSERT INTO EMPLOYEEADDITIONDEF (ADDDEFNAME) VALUES (@AddDefName) RETURNING ADDDEFID", addDef);
         }
 
         public long Employee_Addition_Modify(EmployeeAdditionDef addDef)
@@ -387,7 +387,7 @@ namespace Brilator.KMS.DAO.DBAccess
         {
             return InTx(() =>
             {
-                AdminObj.AdminID = (int)Insert("INSERT INTO ADMININFO (ADMINNAME, PASSWORD) VALUES (@AdminName, @Password) RETURNING ADMINID", AdminObj);
+                AdminObj.AdminID = (int)Scalar<long>("INSERT INTO ADMININFO (ADMINNAME, PASSWORD) VALUES (@AdminName, @Password) RETURNING ADMINID", AdminObj);
                 if (AdminObj.BrchIDList != null)
                     Admin_ModifyBranchPrivilege(AdminObj);
                 return AdminObj.AdminID;

@@ -56,7 +56,7 @@ namespace Brilator.KMS.DAO.DBAccess
             isNew = id == null;
             if (isNew)
             {
-                id = Insert("INSERT INTO RCD (EMPLOYEEID, DEVID, RCDTIME, ISMANUAL, ADMINID, IMGSTATUS, RCDIMG, ISVALIDATE) VALUES (@EmployeeID, @DevID, @RcdTime, @IsManual, @AdminID, @ImgStatus, @RcdImg, @IsValidate) RETURNING RCDID", rcd);
+                id = Scalar<long>("INSERT INTO RCD (EMPLOYEEID, DEVID, RCDTIME, ISMANUAL, ADMINID, IMGSTATUS, RCDIMG, ISVALIDATE) VALUES (@EmployeeID, @DevID, @RcdTime, @IsManual, @AdminID, @ImgStatus, @RcdImg, @IsValidate) RETURNING RCDID", rcd);
                 if (rcd.IsManual)
                 {
                     Execute("UPDATE RCD SET OPID = RCDID WHERE RCDID = @id", new { id });

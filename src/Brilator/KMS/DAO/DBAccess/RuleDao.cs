@@ -43,7 +43,7 @@ namespace Brilator.KMS.DAO.DBAccess
                 Type t = row.GetType();
                 if (ruleID != null) t.GetProperty("RuleID").SetValue(row, ruleID.Value);
                 string[] cols = Cols(t);
-                long id = Insert("INSERT INTO " + t.Name + " (" + string.Join(",", cols) + ") VALUES (@" + string.Join(",@", cols) + ") RETURNING ITEMID", row);
+                long id = Scalar<long>("INSERT INTO " + t.Name + " (" + string.Join(",", cols) + ") VALUES (@" + string.Join(",@", cols) + ") RETURNING ITEMID", row);
                 t.GetProperty("ItemID").SetValue(row, id);
                 n++;
             }
@@ -93,7 +93,7 @@ namespace Brilator.KMS.DAO.DBAccess
 
         private long AddRule(AttRuleInfo attRule, bool isDefault)
         {
-            attRule.RuleID = Insert("INSERT INTO ATTRULE (RULENAME, ISDEFAULT) VALUES (@RuleName, @isDefault) RETURNING RULEID", new { attRule.RuleName, isDefault });
+            attRule.RuleID = Scalar<long>("INSERT INTO ATTRULE (RULENAME, ISDEFAULT) VALUES (@RuleName, @isDefault) RETURNING RULEID", new { attRule.RuleName, isDefault });
             foreach (var s in Sections)
                 AddRows((IEnumerable)s.GetValue(attRule), attRule.RuleID);
             return attRule.RuleID;

@@ -88,7 +88,7 @@ namespace Brilator.KMS.DAO.DBAccess
         #region 时段
         public long Prd_Add(PeriodNormal prdObj)
         {
-            return Insert(PrdInsert, prdObj);
+            return Scalar<long>(PrdInsert, prdObj);
         }
 
         /// <summary>

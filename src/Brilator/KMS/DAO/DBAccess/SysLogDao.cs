@@ -11,7 +11,7 @@ namespace Brilator.KMS.DAO.DBAccess
 
         public long Log_Add(SysLogItem logObj)
         {
-            logObj.LogID = Insert("insert into SYSLOG (LOGTIME, ADMINID, ADMINNAME, LOGTYPE, LOGCONTENT) values (@LogTime, @AdminID, @AdminName, @LogType, @LogContent) returning LOGID", logObj);
+            logObj.LogID = Scalar<long>("insert into SYSLOG (LOGTIME, ADMINID, ADMINNAME, LOGTYPE, LOGCONTENT) values (@LogTime, @AdminID, @AdminName, @LogType, @LogContent) returning LOGID", logObj);
             return logObj.LogID;
         }
 
