@@ -225,7 +225,7 @@ namespace Att_RemoteServer
             {
                 foreach (DictionaryEntry de in sectionHt)
                 {
-                    returnValue.Add((string)de.Key);
+                    returnValue.Add(de.Key);
                 }
             }
 
@@ -270,7 +270,7 @@ namespace Att_RemoteServer
             ArrayList returnValue = new ArrayList();
             foreach (DictionaryEntry de in m_sections)
             {
-                returnValue.Add((string)de.Key);
+                returnValue.Add(de.Key);
             }
 
             return returnValue;
@@ -344,9 +344,9 @@ namespace Att_RemoteServer
             {
                 foreach (DictionaryEntry sectionEntry in this.m_sections)
                 {
-                    sw.WriteLine("[" + (string)sectionEntry.Key + "]");
+                    sw.WriteLine("[" + sectionEntry.Key + "]");
 
-                    Hashtable sectionHt = (Hashtable)this.m_sections[(string)sectionEntry.Key];
+                    Hashtable sectionHt = (Hashtable)this.m_sections[sectionEntry.Key];
 
                     foreach (DictionaryEntry keyEntry in sectionHt)
                     {

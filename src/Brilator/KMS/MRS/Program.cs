@@ -38,7 +38,7 @@ namespace Brilator.KMS.MRS
         private static void Application_ThreadException(object sender, ThreadExceptionEventArgs e)
         {
             // Any message containing "TCP" is treated as a network connection failure.
-            if (e.Exception.Message.ToString().Contains("TCP"))
+            if (e.Exception.Message.Contains("TCP"))
             {
                 MessageBox.Show(ResPub.DB_TCP_Error);
             }

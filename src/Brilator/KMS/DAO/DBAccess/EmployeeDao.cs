@@ -191,7 +191,7 @@ namespace Brilator.KMS.DAO.DBAccess
             return InTx(() =>
             {
                 listEmployee.ForEach(e => Employee_Add(e));
-                return (long)listEmployee.Count;
+                return listEmployee.Count;
             });
         }
 
@@ -315,7 +315,7 @@ namespace Brilator.KMS.DAO.DBAccess
             {
                 List<long> ids = Import(listEmployee, funcProgress);
                 ids.ForEach(id => AddEmployeeToShift(id));
-                return (long)ids.Count;
+                return ids.Count;
             });
         }
 
