@@ -850,7 +850,7 @@ namespace Att_RemoteServer
         /// <returns>部门信息</returns>
         public List<BranchInfo> GetBranchInfoList_ByBranchIDList(List<long> branchIDList)
         {
-            List<BranchInfo> brchList = new List<BranchInfo>();
+            List<BranchInfo> brchList;
             IEmployeeDao _dao;
             IExecuteSql conn = DaoManager.GetEmployeeDao(out _dao);
             brchList = _dao.GetBranchInfoList_ByBranchIDList(branchIDList);
@@ -1034,7 +1034,7 @@ namespace Att_RemoteServer
         /// <returns>人员信息</returns>
         public List<EmployeeInfo> GetEmployeeInfoList_ByEmployeeIDList(List<long> employeeIDList)
         {
-            List<EmployeeInfo> empInfoList = new List<EmployeeInfo>();
+            List<EmployeeInfo> empInfoList;
             IEmployeeDao _dao;
             IExecuteSql conn = DaoManager.GetEmployeeDao(out _dao);
             empInfoList = _dao.GetEmployeeInfoList_ByEmployeeIDList(employeeIDList);
@@ -2508,9 +2508,7 @@ namespace Att_RemoteServer
                 throw new Exception(ResPub.Att_ServerImpl_FileNotFind + ": " + fileName);
             }
 
-            FileInfo files = new FileInfo(fileName);
-            long fileSize = files.Length;
-            return fileSize;
+            return new FileInfo(fileName).Length;
         }
 
         /// <summary>

@@ -41,10 +41,7 @@ namespace Att_RemoteServer
         /// </summary>
         private void RegisterDataBase()
         {
-            ConnCreator connCreator = null;
-            connCreator = new FirebirdConnCreator(string.Format("Database={0};User={1};Password={2};Dialect=3;server type=1;CharSet=utf8;connection timeout=0;connection lifetime=0", dbFile, "SYSDBA", "masterkey"));
-
-            DaoManager.connCreator = connCreator;
+            DaoManager.connCreator = new FirebirdConnCreator(string.Format("Database={0};User={1};Password={2};Dialect=3;server type=1;CharSet=utf8;connection timeout=0;connection lifetime=0", dbFile, "SYSDBA", "masterkey"));
         }
 
         public const string STR_FIREBIRDSOURCE = "data source={0};user id={1};password={2};initial catalog={3}\\HWATT.GDB;character set=UTF8;pooling=False;server type=Default;dialect=3;connection timeout=0;connection lifetime=0";
@@ -94,7 +91,6 @@ namespace Att_RemoteServer
                 }
                 File.Move(string.Format("{0}\\RestoreDB\\HWATT.GDB", destDirectory), string.Format("{0}\\HWATT.GDB", destDirectory));
             }
-            destDirectory = null;
         }
 
         /// <summary>

@@ -11,7 +11,7 @@ using Xunit;
 namespace Att_RemoteServer.Tests
 {
     /// <summary>
-    /// The tray menu's jobs, in-process (a tray menu can't be clicked over TCP); MariaDB from .ci/run.
+    /// The tray menu's commands, in-process (a tray menu can't be clicked over TCP); MariaDB from .ci/run.
     /// </summary>
     [Collection("Server")]
     public class TrayTests
