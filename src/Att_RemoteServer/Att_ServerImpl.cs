@@ -523,32 +523,32 @@ namespace Att_RemoteServer
         /// 备份数据
         /// </summary>
         /// <param name="dbFile">数据库文件地址</param>
-        /// <param name="backupile">备份文件地址</param>
-        private void BackupDB(string dbFile, string backupile)
+        /// <param name="backupFile">备份文件地址</param>
+        private void BackupDB(string dbFile, string backupFile)
         {
-            FbBackup backupFile = new FbBackup();
-            backupFile.ConnectionString = string.Format("ServerType=1;data source=localhost;user=sysdba;password=masterkey;CharSet=utf8;pooling=False;Dialect=3;PageSize=8192;"
+            FbBackup backup = new FbBackup();
+            backup.ConnectionString = string.Format("ServerType=1;data source=localhost;user=sysdba;password=masterkey;CharSet=utf8;pooling=False;Dialect=3;PageSize=8192;"
                                             + "connection timeout=0;connection lifetime=0;Database={0};", dbFile);
-            backupFile.BackupFiles.Add(new FbBackupFile(backupile, 2048));
-            backupFile.Verbose = true;
-            backupFile.Options = FbBackupFlags.IgnoreLimbo;
-            backupFile.Execute();
+            backup.BackupFiles.Add(new FbBackupFile(backupFile, 2048));
+            backup.Verbose = true;
+            backup.Options = FbBackupFlags.IgnoreLimbo;
+            backup.Execute();
         }
 
         /// <summary>
         /// 还原数据库
         /// </summary>
-        /// <param name="backupile">备份文件地址</param>
+        /// <param name="backupFile">备份文件地址</param>
         /// <param name="dbFile">数据库文件地址</param>
-        private void RestoreDB(string backupile, string dbFile)
+        private void RestoreDB(string backupFile, string dbFile)
         {
-            FbRestore restoreFile = new FbRestore();
-            restoreFile.ConnectionString = string.Format("ServerType=1;user=sysdba;password=masterkey;CharSet=utf8;Dialect=3;PageSize=8192;Database={0}", dbFile);
-            restoreFile.BackupFiles.Add(new FbBackupFile(backupile, 2048));
-            restoreFile.Verbose = true;
-            restoreFile.PageSize = 4096;
-            restoreFile.Options = FbRestoreFlags.Create | FbRestoreFlags.Replace;
-            restoreFile.Execute();
+            FbRestore restore = new FbRestore();
+            restore.ConnectionString = string.Format("ServerType=1;user=sysdba;password=masterkey;CharSet=utf8;Dialect=3;PageSize=8192;Database={0}", dbFile);
+            restore.BackupFiles.Add(new FbBackupFile(backupFile, 2048));
+            restore.Verbose = true;
+            restore.PageSize = 4096;
+            restore.Options = FbRestoreFlags.Create | FbRestoreFlags.Replace;
+            restore.Execute();
             //清除数据库连接
             FbConnection.ClearAllPools();
         }
@@ -1718,8 +1718,8 @@ namespace Att_RemoteServer
             List<string> retList = new List<string>();
             if (parentName.Trim().ToLower() == @"mycomputer\0")
             {
-                System.IO.DriveInfo[] drivers = System.IO.DriveInfo.GetDrives();
-                foreach (System.IO.DriveInfo drive in drivers)
+                System.IO.DriveInfo[] drives = System.IO.DriveInfo.GetDrives();
+                foreach (System.IO.DriveInfo drive in drives)
                 {
                     if (drive.DriveType == System.IO.DriveType.Fixed)
                     {
@@ -2502,13 +2502,13 @@ namespace Att_RemoteServer
         /// <returns></returns>
         public long GetFileSize(string FileName)
         {
-            string fileName = GetUpdateFileFullPath(FileName);
-            if (!File.Exists(fileName))
+            string filepath = GetUpdateFileFullPath(FileName);
+            if (!File.Exists(filepath))
             {
-                throw new Exception(ResPub.Att_ServerImpl_FileNotFind + ": " + fileName);
+                throw new Exception(ResPub.Att_ServerImpl_FileNotFind + ": " + filepath);
             }
 
-            return new FileInfo(fileName).Length;
+            return new FileInfo(filepath).Length;
         }
 
         /// <summary>

@@ -142,9 +142,9 @@ namespace Att_RemoteServer
             if (firstUser)
             {            
                 ICommonDao commonDao;
-                IExecuteSql callback = DaoManager.GetCommonDao(out commonDao);
+                IExecuteSql conn = DaoManager.GetCommonDao(out commonDao);
                 commonDao.InitializeDB();
-                DaoManager.Release_DbConnection(callback);
+                DaoManager.Release_DbConnection(conn);
 
                 firstUser = false;
             }

@@ -19,10 +19,10 @@ namespace Brilator.KMS.MRS
         static void Main()
         {
             //防止启动多个实例
-            bool flag = SingleInstance.HandleRunningInstance();
+            bool alreadyRunning = SingleInstance.HandleRunningInstance();
             // A true result means another copy is already running, so this one exits before
             // creating any window.
-            if (flag) return;
+            if (alreadyRunning) return;
 
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);

@@ -20,9 +20,9 @@ namespace Brilator.KMS.DAO.DBAccess
         #region 私有
         private static object ShiftRow(ShiftInfoBase s)
         {
-            ShiftInfo n = s as ShiftInfo;
-            ShiftInfoSum m = s as ShiftInfoSum;
-            return new { s.ShiftID, s.ShiftName, s.ShiftType, CycleDays = n == null ? 1 : n.CycleDays, SumMinutes = m == null ? 0 : m.SumMinutes };
+            ShiftInfo normal = s as ShiftInfo;
+            ShiftInfoSum sum = s as ShiftInfoSum;
+            return new { s.ShiftID, s.ShiftName, s.ShiftType, CycleDays = normal == null ? 1 : normal.CycleDays, SumMinutes = sum == null ? 0 : sum.SumMinutes };
         }
 
         /// <summary>
@@ -31,9 +31,9 @@ namespace Brilator.KMS.DAO.DBAccess
         private void SavePrds(long shiftID, ShiftInfoBase s, IDbTransaction tx)
         {
             Db.Execute("delete from SHIFTPERIOD where SHIFTID = @shiftID", new { shiftID }, tx);
-            ShiftInfo n = s as ShiftInfo;
-            if (n == null || n.DayPrdList == null) return;
-            var rows = n.DayPrdList.SelectMany(d => d.Value.Select(p => new { shiftID, day = d.Key, p.PrdID }));
+            ShiftInfo normal = s as ShiftInfo;
+            if (normal == null || normal.DayPrdList == null) return;
+            var rows = normal.DayPrdList.SelectMany(d => d.Value.Select(p => new { shiftID, day = d.Key, p.PrdID }));
             Db.Execute("insert into SHIFTPERIOD (SHIFTID, DAYINDEX, PRDID) values (@shiftID, @day, @PrdID)", rows, tx);
         }
 
